@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 
 using PrireTro.StatementDesigner;
-using PrireTro.StatementDesigner.Columns;
 using PrireTro.StatementDesigner.Components;
 using PrireTro.StatementDesigner.Dialogs;
 using StatementModel;

@@ -17,11 +17,8 @@ namespace PrireTro.StatementDesigner
   using Quatalor.Common;
   using PrireTro.Properties;
   using PrireTro.StatementDesigner.Components;
-  using PrireTro.UpdateUI;
   using StatementModel;
   using StatementModel.Events;
-  using UpdateManagerUI;
-  using Permission = Quatalor.Common.Permission;
   using DataSet = System.Data.DataSet;
   using DataTable = System.Data.DataTable;
   using Timer = System.Windows.Forms.Timer;
@@ -388,9 +385,9 @@ namespace PrireTro.StatementDesigner
     private void OnColumnSelectionChanged(int columnCount, ColumnUIType columnType)
     {
       // Each of these On... helpers raises its event only when there is at least one subscriber.
-      if (ColumnSelectionChanged != null)
+      if (db != null)
       {
-        ColumnSelectionChanged(this, new SelectedColumnArgs(columnCount, columnType));
+        db(this, new SelectedColumnArgs(columnCount, columnType));
       }
     }
 
@@ -408,9 +405,9 @@ namespace PrireTro.StatementDesigner
     /// </param>
     private void OnRowSelectionChanged(int accountCount, int rowCount, RowType[] rowTypes)
     {
-      if (RowSelectionChanged != null)
+      if (dd != null)
       {
-        RowSelectionChanged(this, new SelectedRowArgs(accountCount, rowCount, rowTypes));
+        dd(this, new SelectedRowArgs(accountCount, rowCount, rowTypes));
       }
     }
 
@@ -422,9 +419,9 @@ namespace PrireTro.StatementDesigner
     /// </param>
     private void OnSelectionModeChanged(bool isFullRow)
     {
-      if (SelectionModeChanged != null)
+      if (de != null)
       {
-        SelectionModeChanged(this, new SelectionModeArgs(isFullRow));
+        de(this, new SelectionModeArgs(isFullRow));
       }
     }
 
@@ -436,9 +433,9 @@ namespace PrireTro.StatementDesigner
     /// </param>
     private void OnStyleChanged(Style changedStyle)
     {
-      if (StyleChanged != null)
+      if (dc != null)
       {
-        StyleChanged(this, new StyleChangeArgs(changedStyle));
+        dc(this, new StyleChangeArgs(changedStyle));
       }
     }
 
@@ -456,9 +453,9 @@ namespace PrireTro.StatementDesigner
     /// </param>
     private void OnStyleSelectionChanged(Style newStyle, bool allowIndent, bool allowDoubleUnderline)
     {
-      if (StyleSelectionChanged != null)
+      if (df != null)
       {
-        StyleSelectionChanged(this, new StyleChangeArgs(newStyle, allowIndent, allowDoubleUnderline));
+        df(this, new StyleChangeArgs(newStyle, allowIndent, allowDoubleUnderline));
       }
     }
 

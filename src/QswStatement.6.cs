@@ -1,4 +1,3 @@
-using DevExpress.XtraNavBar;
 using Quatalor.Common;
 using Quatalor.Common.QBAccess;
 using PrireTro.Properties;
