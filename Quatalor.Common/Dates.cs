@@ -72,12 +72,18 @@ namespace Quatalor.Common
 
         /// <summary>
         /// Creates the date functions of a company whose fiscal year starts in
-        /// <paramref name="firstMonthFiscalYear"/>, as of <paramref name="referenceDate"/>. The
-        /// field codes replaced here take their dates from the ranges given, not from these.
+        /// <paramref name="firstMonthFiscalYear"/>, as of <paramref name="referenceDate"/>.
         /// </summary>
         public DateFunctions(Month firstMonthFiscalYear, DateTime referenceDate)
         {
+            int startYear = referenceDate.Month >= (int) firstMonthFiscalYear ? referenceDate.Year : referenceDate.Year - 1;
+            FiscalYearStart = new DateTime(startYear, (int) firstMonthFiscalYear, 1);
         }
+
+        /// <summary>
+        /// The first day of the fiscal year that holds the reference date.
+        /// </summary>
+        public DateTime FiscalYearStart { get; }
 
         /// <summary>The current culture's short date pattern.</summary>
         public static string GetDefaultDateFormat()

@@ -60,10 +60,8 @@ namespace StatementModel
             values[MonthFieldCode] = range == null ? MonthFieldCode : range.ToDate.ToString("MMMM", culture);
             values[YearFieldCode] = range == null ? YearFieldCode : range.ToDate.Year.ToString(culture);
             // A fiscal year is named by the calendar year in which it ends.
-            int fiscalYear = range == null ? 0
-                : range.ToDate.Month >= (int) _firstMonthFiscalYear && _firstMonthFiscalYear != Month.January
-                    ? range.ToDate.Year + 1 : range.ToDate.Year;
-            values[FiscalYearFieldCode] = range == null ? FiscalYearFieldCode : fiscalYear.ToString(culture);
+            values[FiscalYearFieldCode] = range == null ? FiscalYearFieldCode
+                : new DateFunctions(_firstMonthFiscalYear, range.ToDate).FiscalYearStart.AddYears(1).AddDays(-1).Year.ToString(culture);
             return values;
         }
     }

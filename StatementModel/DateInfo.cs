@@ -60,8 +60,7 @@ namespace StatementModel
             DateTime to = statementRange.ToDate;
             if (PeriodKind != PeriodKind.Period)
             {
-                int startYear = to.Month >= (int) firstMonthFiscalYear ? to.Year : to.Year - 1;
-                from = new DateTime(startYear, (int) firstMonthFiscalYear, 1);
+                from = new DateFunctions(firstMonthFiscalYear, to).FiscalYearStart;
                 if (PeriodKind == PeriodKind.FiscalYear)
                 {
                     to = from.AddYears(1).AddDays(-1);

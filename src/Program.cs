@@ -58,8 +58,7 @@ namespace PrireTro
         internal static QswStatement CreateDesigner(StatementBook book, AccountCollection accounts, string template, bool isStatementMode)
         {
             DateTime today = DateTime.Today;
-            int firstMonth = (int)book.ClientInfo.FirstMonthFiscalYear;
-            DateTime fiscalYearStart = new DateTime(today.Month >= firstMonth ? today.Year : today.Year - 1, firstMonth, 1);
+            DateTime fiscalYearStart = new DateFunctions(book.ClientInfo.FirstMonthFiscalYear, today).FiscalYearStart;
 
             QswStatement window = new QswStatement();
             window.StatementBook = book;

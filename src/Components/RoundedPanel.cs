@@ -10,15 +10,6 @@ namespace PrireTro.StatementDesigner.Components
     /// </summary>
     public class RoundedPanel : Panel
     {
-        private Color _backgroundColor1 = Color.White;
-        private Color _backgroundColor2 = Color.White;
-        private Color _borderColor = Color.Gray;
-        private int _borderWidth = 1;
-        private CornerModes _cornerMode = CornerModes.All;
-        private int _curvature = 10;
-        private GradientMode _gradientMode = GradientMode.Vertical;
-        private BorderStyle _roundedBorderStyle = BorderStyle.None;
-
         /// <summary>
         /// Creates the panel; it repaints whenever it is resized.
         /// </summary>
@@ -31,74 +22,42 @@ namespace PrireTro.StatementDesigner.Components
         /// <summary>
         /// The colour the gradient starts with.
         /// </summary>
-        public Color BackgroundColor1
-        {
-            get { return _backgroundColor1; }
-            set { _backgroundColor1 = value; Invalidate(); }
-        }
+        public Color BackgroundColor1 { get; set; } = Color.White;
 
         /// <summary>
         /// The colour the gradient ends with.
         /// </summary>
-        public Color BackgroundColor2
-        {
-            get { return _backgroundColor2; }
-            set { _backgroundColor2 = value; Invalidate(); }
-        }
+        public Color BackgroundColor2 { get; set; } = Color.White;
 
         /// <summary>
         /// The colour of the border.
         /// </summary>
-        public Color BorderColor
-        {
-            get { return _borderColor; }
-            set { _borderColor = value; Invalidate(); }
-        }
+        public Color BorderColor { get; set; } = Color.Gray;
 
         /// <summary>
         /// The width of the border in pixels; 0 draws the thinnest line.
         /// </summary>
-        public int BorderWidth
-        {
-            get { return _borderWidth; }
-            set { _borderWidth = value; Invalidate(); }
-        }
+        public int BorderWidth { get; set; } = 1;
 
         /// <summary>
         /// The corners that are rounded.
         /// </summary>
-        public CornerModes CornerMode
-        {
-            get { return _cornerMode; }
-            set { _cornerMode = value; Invalidate(); }
-        }
+        public CornerModes CornerMode { get; set; } = CornerModes.All;
 
         /// <summary>
         /// The radius of the rounded corners in pixels.
         /// </summary>
-        public int Curvature
-        {
-            get { return _curvature; }
-            set { _curvature = value; Invalidate(); }
-        }
+        public int Curvature { get; set; } = 10;
 
         /// <summary>
         /// The direction of the gradient.
         /// </summary>
-        public GradientMode GradientMode
-        {
-            get { return _gradientMode; }
-            set { _gradientMode = value; Invalidate(); }
-        }
+        public GradientMode GradientMode { get; set; } = GradientMode.Vertical;
 
         /// <summary>
         /// Whether the rounded border is drawn: <see cref="BorderStyle.None"/> draws none.
         /// </summary>
-        public BorderStyle RoundedBorderStyle
-        {
-            get { return _roundedBorderStyle; }
-            set { _roundedBorderStyle = value; Invalidate(); }
-        }
+        public BorderStyle RoundedBorderStyle { get; set; } = BorderStyle.None;
 
         /// <summary>
         /// Paints the parent's background, then the gradient inside the rounded outline and the
@@ -116,14 +75,14 @@ namespace PrireTro.StatementDesigner.Components
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             using (GraphicsPath path = CreateOutline(bounds))
             {
-                using (LinearGradientBrush brush = new LinearGradientBrush(bounds, _backgroundColor1, _backgroundColor2,
-                    (LinearGradientMode) _gradientMode))
+                using (LinearGradientBrush brush = new LinearGradientBrush(bounds, BackgroundColor1, BackgroundColor2,
+                    (LinearGradientMode) GradientMode))
                 {
                     e.Graphics.FillPath(brush, path);
                 }
-                if (_roundedBorderStyle != BorderStyle.None)
+                if (RoundedBorderStyle != BorderStyle.None)
                 {
-                    using (Pen pen = new Pen(_borderColor, _borderWidth))
+                    using (Pen pen = new Pen(BorderColor, BorderWidth))
                     {
                         e.Graphics.DrawPath(pen, path);
                     }
@@ -137,7 +96,7 @@ namespace PrireTro.StatementDesigner.Components
         /// </summary>
         private GraphicsPath CreateOutline(Rectangle bounds)
         {
-            int diameter = Math.Min(2 * Math.Max(_curvature, 0), Math.Min(bounds.Width, bounds.Height));
+            int diameter = Math.Min(2 * Math.Max(Curvature, 0), Math.Min(bounds.Width, bounds.Height));
             GraphicsPath path = new GraphicsPath();
             AddCorner(path, CornerModes.TopLeft, bounds.Left, bounds.Top, diameter, 180);
             AddCorner(path, CornerModes.TopRight, bounds.Right - diameter, bounds.Top, diameter, 270);
@@ -153,7 +112,7 @@ namespace PrireTro.StatementDesigner.Components
         /// </summary>
         private void AddCorner(GraphicsPath path, CornerModes corner, int x, int y, int diameter, float startAngle)
         {
-            if ((_cornerMode & corner) == corner && diameter > 0)
+            if ((CornerMode & corner) == corner && diameter > 0)
             {
                 path.AddArc(x, y, diameter, diameter, startAngle, 90);
             }

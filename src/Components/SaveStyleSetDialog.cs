@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using PrireTro.StatementDesigner.Dialogs;
 
 namespace PrireTro.StatementDesigner.Components
 {
@@ -18,18 +19,7 @@ namespace PrireTro.StatementDesigner.Components
             Text = "Save as New Style Set";
             Label nameLabel = new Label { Text = "Style set name:", AutoSize = true, Location = new Point(12, 15) };
             _nameTextBox.SetBounds(12, 35, 260, 20);
-            Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            okButton.SetBounds(116, 70, 75, 23);
-            Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            cancelButton.SetBounds(197, 70, 75, 23);
-            Controls.AddRange(new Control[] { nameLabel, _nameTextBox, okButton, cancelButton });
-
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
-            ClientSize = new Size(284, 105);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.Arrange(this, 284, 70, nameLabel, _nameTextBox);
         }
 
         /// <summary>

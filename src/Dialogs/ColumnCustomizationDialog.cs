@@ -22,18 +22,7 @@ namespace PrireTro.StatementDesigner.Dialogs
             _rowNumber.SetBounds(12, 35, 100, 20);
             _rowNumber.Maximum = int.MaxValue;
             _rowNumber.Value = rowIndex;
-            Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            okButton.SetBounds(116, 70, 75, 23);
-            Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            cancelButton.SetBounds(197, 70, 75, 23);
-            Controls.AddRange(new Control[] { rowLabel, _rowNumber, okButton, cancelButton });
-
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
-            ClientSize = new Size(284, 105);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.Arrange(this, 284, 70, rowLabel, _rowNumber);
         }
 
         /// <summary>

@@ -47,18 +47,7 @@ namespace PrireTro.StatementDesigner.Dialogs
             _periodKindComboBox.SelectedIndexChanged += delegate { UpdatePreview(); };
             _yearsBefore.ValueChanged += delegate { UpdatePreview(); };
 
-            Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            okButton.SetBounds(154, 105, 75, 23);
-            Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            cancelButton.SetBounds(235, 105, 75, 23);
-            Controls.AddRange(new Control[] { periodLabel, _periodKindComboBox, yearsLabel, _yearsBefore, _previewLabel, okButton, cancelButton });
-
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
-            ClientSize = new Size(322, 140);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.Arrange(this, 322, 105, periodLabel, _periodKindComboBox, yearsLabel, _yearsBefore, _previewLabel);
         }
 
         /// <summary>

@@ -47,18 +47,7 @@ namespace PrireTro.StatementDesigner.Dialogs
             _fieldCodeList.DoubleClick += delegate { InsertFieldCode(); };
             DisplayFormat = dateDisplay.Format;
 
-            Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            okButton.SetBounds(156, 240, 75, 23);
-            Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            cancelButton.SetBounds(237, 240, 75, 23);
-            Controls.AddRange(new Control[] { formatLabel, _formatComboBox, codesLabel, _fieldCodeList, previewCaption, _previewLabel, okButton, cancelButton });
-
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
-            ClientSize = new Size(324, 275);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.Arrange(this, 324, 240, formatLabel, _formatComboBox, codesLabel, _fieldCodeList, previewCaption, _previewLabel);
         }
 
         /// <summary>

@@ -19,18 +19,7 @@ namespace PrireTro.StatementDesigner.Dialogs
             Label nameLabel = new Label { Text = "Template name:", AutoSize = true, Location = new Point(12, 15) };
             _nameTextBox.SetBounds(12, 35, 260, 20);
             _nameTextBox.Text = name;
-            Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            okButton.SetBounds(116, 70, 75, 23);
-            Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            cancelButton.SetBounds(197, 70, 75, 23);
-            Controls.AddRange(new Control[] { nameLabel, _nameTextBox, okButton, cancelButton });
-
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
-            ClientSize = new Size(284, 105);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.Arrange(this, 284, 70, nameLabel, _nameTextBox);
         }
 
         /// <summary>
