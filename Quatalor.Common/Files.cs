@@ -141,8 +141,6 @@ namespace Quatalor.Common
     /// </summary>
     public static class Preferences
     {
-        private static readonly object _lock = new object();
-
         /// <summary>The section of the preferences of this program version.</summary>
         public static string VersionSection
         {
@@ -161,13 +159,10 @@ namespace Quatalor.Common
         /// </summary>
         public static string ReadString(string section, string key, string defaultValue, bool writeDefault)
         {
-            lock (_lock)
+            XElement value = Find(Open(), section, key);
+            if (value != null)
             {
-                XElement value = Find(Open(), section, key);
-                if (value != null)
-                {
-                    return value.Value;
-                }
+                return value.Value;
             }
 
             if (writeDefault)
@@ -182,24 +177,21 @@ namespace Quatalor.Common
         /// </summary>
         public static void WriteString(string section, string key, string value)
         {
-            lock (_lock)
+            XDocument document = Open();
+            XElement entry = Find(document, section, key);
+            if (entry == null)
             {
-                XDocument document = Open();
-                XElement entry = Find(document, section, key);
-                if (entry == null)
+                XElement sectionElement = document.Root.Elements("Section").FirstOrDefault(s => (string)s.Attribute("Name") == section);
+                if (sectionElement == null)
                 {
-                    XElement sectionElement = document.Root.Elements("Section").FirstOrDefault(s => (string)s.Attribute("Name") == section);
-                    if (sectionElement == null)
-                    {
-                        sectionElement = new XElement("Section", new XAttribute("Name", section));
-                        document.Root.Add(sectionElement);
-                    }
-                    entry = new XElement("Value", new XAttribute("Key", key));
-                    sectionElement.Add(entry);
+                    sectionElement = new XElement("Section", new XAttribute("Name", section));
+                    document.Root.Add(sectionElement);
                 }
-                entry.Value = value ?? string.Empty;
-                document.Save(PreferencesFile);
+                entry = new XElement("Value", new XAttribute("Key", key));
+                sectionElement.Add(entry);
             }
+            entry.Value = value ?? string.Empty;
+            document.Save(PreferencesFile);
         }
 
         private static XDocument Open()

@@ -10,8 +10,6 @@ namespace Quatalor.Common
     /// </summary>
     public static class QuatalorLogger
     {
-        private static readonly object _lock = new object();
-
         /// <summary>The log file.</summary>
         internal static string LogFile
         {
@@ -40,10 +38,7 @@ namespace Quatalor.Common
         {
             string line = string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss} {1} {2}{3}",
                 DateTime.Now, level, message, Environment.NewLine);
-            lock (_lock)
-            {
-                File.AppendAllText(LogFile, line);
-            }
+            File.AppendAllText(LogFile, line);
         }
     }
 

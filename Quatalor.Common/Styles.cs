@@ -97,7 +97,6 @@ namespace Quatalor.Common
     public class Stylesheet
     {
         private static readonly XmlSerializer _serializer = new XmlSerializer(typeof(Stylesheet));
-        private List<Style> _styles = new List<Style>();
 
         /// <summary>The stylesheet's name.</summary>
         [XmlAttribute]
@@ -105,11 +104,7 @@ namespace Quatalor.Common
 
         /// <summary>The styles of the sheet.</summary>
         [XmlElement("Style")]
-        public List<Style> Styles
-        {
-            get { return _styles; }
-            set { _styles = value ?? new List<Style>(); }
-        }
+        public List<Style> Styles { get; set; } = new List<Style>();
 
         /// <summary>
         /// Where the sheet lives: either its file or the folder that holds it (then the file is
