@@ -292,7 +292,7 @@ namespace PrireTro.StatementDesigner
                     int newIndex = moveUp ? -1 : 2;
                     int orgIndex = draggedRows[0].ItemIndex;
                     newIndex += orgIndex;
-                    if (newIndex >= 0 && newIndex < this.StatementGridView.Rows.Count)
+                    if (newIndex >= 0 && newIndex <= this.StatementGridView.Rows.Count)
                     {
                         RowCollection originalRows;
 
@@ -437,6 +437,8 @@ namespace PrireTro.StatementDesigner
             if (rowIndex > -1 && rowIndex < _displayedStatement.Rows.Count)
             {
                 _displayedStatement.Rows[rowIndex].ReverseSign = !this._displayedStatement.Rows[rowIndex].ReverseSign;
+                this._hasChanged = true;
+                RefreshTable(true);
             }
         }
 
@@ -544,6 +546,7 @@ namespace PrireTro.StatementDesigner
                 if (gotleterense)
                 {
                     _displayedStatement.ChangeColumnFormulaRow(columnIndex, rowIndex);
+                    RefreshTable(false);
                 }
             }
         }

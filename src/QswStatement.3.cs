@@ -241,12 +241,13 @@ namespace PrireTro.StatementDesigner
             DataRow viewRow = _statementTable.Rows[rowIndex];
             this.InsertAccounts(viewRow, row as AccountRow, accountsToMove);
             _hasChanged = true;
-            this.SelectOnlyOneRow(this.StatementGridView.Rows[rowIndex]);
+            // Rows that the move emptied are gone, so the target may now sit higher than rowIndex.
+            this.SelectOnlyOneRow(this.StatementGridView.Rows[this._displayedStatement.Rows.IndexOf(row)]);
             // No undo is pushed when nothing needs restoring. That happens when every account was
             // already in the target row.
             if (previousState != null && previousState.Length > 0)
             {
-                Command<QswStatement> undoCommand = new Command<QswStatement>(this, (l) => l.RestoreAccounts(previousState, rowIndex));
+                Command<QswStatement> undoCommand = new Command<QswStatement>(this, (l) => l.RestoreAccounts(previousState, rowIndex, row));
                 _undoStack.Push(undoCommand);
             }
         }
@@ -256,7 +257,8 @@ namespace PrireTro.StatementDesigner
         /// </summary>
         /// <param name="previousState">the state before moving accounts.</param>
         /// <param name="currentIndex">the current moved row index</param>
-        private void RestoreAccounts(RowRestoreInfo[] previousState, int currentIndex)
+        /// <param name="currentRow">the row the accounts were dropped on</param>
+        private void RestoreAccounts(RowRestoreInfo[] previousState, int currentIndex, StatementModel.Row currentRow)
         {
             // Entries come sorted from CreateRowRestoreInfo, so rows are recreated at ascending
             // indexes and the later indexes stay in the same slots.
@@ -271,16 +273,17 @@ namespace PrireTro.StatementDesigner
                 if (item.RowIndex > -1)
                 {
                     StatementModel.Row row;
-                    // A row that lost all its accounts may have been removed, or its slot may now
-                    // hold another row type. In that case a fresh account row is inserted at the
-                    // old index.
+                    // A row that lost all its accounts was removed by the move. It is inserted again
+                    // itself at its old index, so it keeps its sign, styles and name.
                     if (!item.HasNoRow && item.RowIndex < this._displayedStatement.Rows.Count && this._displayedStatement.Rows[item.RowIndex].RowType == StatementModel.RowType.Account)
                     {
                         row = this._displayedStatement.Rows[item.RowIndex];
                     }
                     else
                     {
-                        row = this.InsertRowTypeWithoutUndo(RowType.Account, item.RowIndex);
+                        row = item.Row;
+                        this._displayedStatement.InsertClonedRow(row, item.RowIndex, row.Description, false);
+                        this.InsertRow(row, item.RowIndex);
                     }
 
                     DataRow viewRow = this._statementTable.Rows[item.RowIndex];
@@ -312,12 +315,15 @@ namespace PrireTro.StatementDesigner
                 }
             }
 
-            // The drop target is removed only when undo has left it with no accounts. A row that
-            // held accounts before the drop stays.
-            if (currentIndex > -1 && currentIndex < this._displayedStatement.Rows.Count && this._displayedStatement.Rows[currentIndex].AccountNames.Count == 0)
+            // The drop target is removed only when undo has left it with no accounts and it is
+            // still there (moving its accounts back may have removed it). A row that held accounts
+            // before the drop stays.
+            if (currentIndex > -1 && currentIndex < this._displayedStatement.Rows.Count && this._displayedStatement.Rows[currentIndex] == currentRow && currentRow.AccountNames.Count == 0)
             {
                 this._displayedStatement.RemoveRow(currentIndex);
             }
+
+            this.RefreshTable(true);
         }
 
         /// <summary>
@@ -369,10 +375,10 @@ namespace PrireTro.StatementDesigner
                     {
                         StatementModel.Row row = this._displayedStatement.Rows[item];
                         // completeRemoved becomes the entry's first argument. RestoreAccounts
-                        // reads it through HasNoRow and then recreates a row instead of reusing
-                        // the slot.
+                        // reads it through HasNoRow and then puts the row kept in the entry back
+                        // instead of reusing the slot.
                         bool completeRemoved = row.AccountNames.Count == rowToMovedAccounts[item].Count;
-                        rowInfo.Add(new RowRestoreInfo(completeRemoved, rowToMovedAccounts[item].ToArray(), item));
+                        rowInfo.Add(new RowRestoreInfo(completeRemoved, rowToMovedAccounts[item].ToArray(), item) { Row = row });
                     }
                 }
                 else
@@ -502,10 +508,9 @@ namespace PrireTro.StatementDesigner
                 int firstDisplayIndex = StatementGridView.FirstDisplayedScrollingRowIndex;
                 if (index != toIndex)
                 {
-                    // A template clone is kept, not the live row. RestoreMovedRows finds it by
-                    // IndexOf, so the clone is the instance that gets inserted and must stay the
-                    // same object.
-                    StatementModel.Row templateRow = this._displayedStatement.CreateTemplateRow(this._displayedStatement.Rows[index]);
+                    // The live row itself is moved, not a clone, so RestoreMovedRows (also of an
+                    // earlier move) finds it by IndexOf.
+                    StatementModel.Row templateRow = this._displayedStatement.Rows[index];
                     templateRow.Description = this._displayedStatement.Rows[index].Description;
                     originalRows.Add(templateRow);
                     removedIndexes.Add(index);
@@ -553,12 +558,16 @@ namespace PrireTro.StatementDesigner
             for (i = 0; i < cellContents.Length && i < sourceRow.Cells.Count; i++)
             {
                 cell = sourceRow.Cells[i];
-                // Design text and display text are both restored to the same value.
-                cell.DesignText = cell.Text = cellContents[i];
+                // A cell the edit changed gets its stored text back; a formula goes back through the
+                // statement, as an edited formula does. The refresh then shows the values.
+                if (cell.Text != cellContents[i])
+                {
+                    cell.DesignText = cell.Text = cellContents[i];
+                    this._displayedStatement.UpdateFromFormula(cell.Text, i, rowIndex);
+                }
             }
 
-            DataRow row = this._statementTable.Rows[rowIndex];
-            row.ItemArray = sourceRow.ConvertCellTextsToArray();
+            this.RefreshTable(this.StatementGridView.SelectionMode == DataGridViewSelectionMode.FullRowSelect);
             this._statementTable.AcceptChanges();
             this.SelectOnlyOneRow(this.StatementGridView.Rows[rowIndex]);
         }
@@ -621,8 +630,8 @@ namespace PrireTro.StatementDesigner
         /// <param name="originalIndexes">The original index of each row.</param>
         private void RestoreMovedRows(RowCollection originalRows, int[] originalIndexes)
         {
-            // Undo goes in reverse order of MoveRows. The row instances are the clones MoveRows
-            // inserted, so IndexOf finds them by reference.
+            // Undo goes in reverse order of MoveRows. The row instances are the rows MoveRows
+            // moved, so IndexOf finds them by reference, and they go back as themselves.
             for (int i = originalRows.Count - 1; i >= 0; i--)
             {
                 StatementModel.Row row = originalRows[i];
@@ -636,7 +645,7 @@ namespace PrireTro.StatementDesigner
                     DataGridViewRow dgRow = StatementGridView.Rows[currentIndex];
                     DataRowView dataRow = dgRow.DataBoundItem as DataRowView;
                     newRow.ItemArray = dataRow.Row.ItemArray;
-                    StatementModel.Row templateRow = this._displayedStatement.CreateTemplateRow(this._displayedStatement.Rows[currentIndex]);
+                    StatementModel.Row templateRow = this._displayedStatement.Rows[currentIndex];
                     templateRow.Description = this._displayedStatement.Rows[currentIndex].Description;
                     // The model row is removed by index, but no DataRow is removed here.
                     // RefreshTable below rebuilds the table from the model.

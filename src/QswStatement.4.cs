@@ -540,6 +540,8 @@ namespace PrireTro.StatementDesigner
 				else
 				{
 					hasMatchingAccountName = true;
+					// the row keeps this account, and its index is in the list too...
+					nextSplitRowIndex++;
 				}
 			}
 

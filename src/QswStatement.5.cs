@@ -67,8 +67,8 @@ namespace PrireTro.StatementDesigner
           case ColumnType.AccountNames:
             // If Text is empty but a DesignText survives, that DesignText is copied back into
             // Text. This happens before the placeholder is applied, so a name that exists only as
-            // display text is kept as real text.
-            if (string.IsNullOrEmpty(cell.Text) && !string.IsNullOrEmpty(cell.DesignText))
+            // display text is kept as real text; the placeholder of an earlier fill is not.
+            if (string.IsNullOrEmpty(cell.Text) && !string.IsNullOrEmpty(cell.DesignText) && cell.DesignText != _addAccountMessage)
             {
               cell.Text = cell.DesignText;
             }
@@ -588,7 +588,7 @@ namespace PrireTro.StatementDesigner
     /// Decides the colour shown while dragging accounts. Account rows accept a drop, shown in
     /// Ivory. On any other row, a drop is accepted only in the insert band just below an account
     /// row, meaning the row's top edge lies within the drag rectangle centred on the pointer.
-    /// Everything else is rejected, shown in Silver, with _currentOverRowIndex set to -1.
+    /// Everything else is rejected, shown in Silver, with _currentOverRowIndex set to -1 and no insert.
     /// </summary>
     private Color SetAccountDragIndicators(Point dragPoint, DataGridView.HitTestInfo dragLocationInfo, Color overColor)
     {
@@ -597,6 +597,7 @@ namespace PrireTro.StatementDesigner
         new Point(dragPoint.X - (dragSize.Width / 2), dragPoint.Y - (dragSize.Height / 2)), dragSize);
       if (DisplayedStatement.Rows[dragLocationInfo.RowIndex].RowType != StatementModel.RowType.Account)
       {
+        _currentOverRowInsert = false;
         if (dragLocationInfo.RowIndex > 0 &&
             DisplayedStatement.Rows[dragLocationInfo.RowIndex - 1].RowType == StatementModel.RowType.Account)
         {

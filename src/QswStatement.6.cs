@@ -9,6 +9,7 @@ using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DataRow = System.Data.DataRow;
 
@@ -124,6 +125,8 @@ namespace PrireTro.StatementDesigner
             {
 				var accounts = (AccountCollection)e.Data.GetData(typeof(AccountCollection));
 				DropAccounts(accounts, overRowIndex);
+				// The drop selected its target row, which moves up when rows above it were emptied.
+				overRowIndex = StatementGridView.CurrentCell.RowIndex;
             }
             else if (_dragColumnTypes && e.Data.GetDataPresent(typeof(ColumnUIType)))
             {
@@ -563,9 +566,9 @@ namespace PrireTro.StatementDesigner
 			}
 
 			Row row = _displayedStatement.Rows[rowIndex];
-			// This snapshot of the cell texts is taken before any cell is changed. The undo
-			// command restores exactly this state.
-			var cellContents = row.ConvertCellTextsToArray();
+			// This snapshot of the stored cell texts (formulas, not their shown values) is taken
+			// before any cell is changed. The undo command restores exactly this state.
+			var cellContents = row.Cells.Select(cell => cell.Text).ToArray();
 
 			// check each cell to see if it should be changed
 			for (int cellIdx = 0; cellIdx < row.Cells.Count; cellIdx++)

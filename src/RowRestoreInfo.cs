@@ -38,6 +38,11 @@ namespace PrireTro.StatementDesigner
         }
 
         /// <summary>
+        /// Gets or sets the row itself, which goes back into the statement when it was removed.
+        /// </summary>
+        public StatementModel.Row Row { get; set; }
+
+        /// <summary>
         /// Gets the index of the row.
         /// </summary>
         public int RowIndex

@@ -102,14 +102,17 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal(format, column.DateDisplayFormat);
                 Assert.Equal(header, grid.Rows[0].Cells[1].Value);
 
-                SelectColumns(window, 2);
+                SelectColumns(window, 3);
+                window.InsertColumnType(ColumnUIType.PercentOfTheWhole);
+                SelectColumns(window, 3);
                 DesignerHarness.Answer<ColumnCustomizationDialog>(d =>
                 {
                     d.RowIndex = 5;
                     ((Button)d.AcceptButton).PerformClick();
                 });
                 window.SetColumnFormulaRow();
-                Assert.Equal(window.DisplayedStatement.Rows[4].Name, window.DisplayedStatement.Columns[2].Operand2Name);
+                Assert.Equal(window.DisplayedStatement.Rows[4].Name, window.DisplayedStatement.Columns[3].Operand2Name);
+                Assert.Equal("75.00", grid.Rows[2].Cells[3].Value);
             }
         }
 
@@ -136,6 +139,9 @@ namespace PrireTro.Tests.Designer
                 window.Undo();
                 Assert.Equal("Income", statement.Rows[1].Cells[0].Text);
                 Assert.Equal("Income", grid.Rows[1].Cells[0].Value);
+                Assert.Equal("=SUM(B3:B4)", statement.Rows[4].Cells[1].Text);
+                Assert.Equal("=SUM(B7:B8)", statement.Rows[8].Cells[1].Text);
+                Assert.Equal("1,000.00", grid.Rows[9].Cells[1].Value);
             }
         }
 
@@ -205,7 +211,7 @@ namespace PrireTro.Tests.Designer
         /// is left first: Mono commits straight into the row, and RowChanged's RefreshTable would
         /// clear the grid under an open editor.
         /// </summary>
-        private static void Edit(DataGridView grid, int row, int column, string text)
+        internal static void Edit(DataGridView grid, int row, int column, string text)
         {
             grid.CurrentCell = grid.Rows[row].Cells[column];
             grid.BeginEdit(true);

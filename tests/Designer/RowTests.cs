@@ -31,6 +31,11 @@ namespace PrireTro.Tests.Designer
 
                 window.Undo();
                 Assert.Equal(Loaded, Descriptions(window, grid));
+
+                // A new account row only shows its placeholder; its stored description stays empty.
+                window.InsertRowType(RowType.Account);
+                Assert.Equal("Add accounts here", Shown(grid, 2, 0));
+                Assert.Equal("", window.DisplayedStatement.Rows[2].Cells[0].Text);
             }
         }
 
@@ -70,6 +75,15 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal(6, grid.SelectedRows[0].Index);
                 window.Undo();
                 Assert.Equal(Loaded, Descriptions(window, grid));
+
+                // Down twice, the second time from the second-to-last row to the end; two undos.
+                Select(window, 7);
+                window.MoveRow(false);
+                window.MoveRow(false);
+                Assert.Equal(new[] { "Total Expenses", "Net Income", "Wages" }, Descriptions(window, grid).Skip(7));
+                window.Undo();
+                window.Undo();
+                Assert.Equal(Loaded, Descriptions(window, grid));
             }
         }
 
@@ -91,6 +105,15 @@ namespace PrireTro.Tests.Designer
                 window.Undo();
                 Assert.Equal(9, grid.Rows.Count);
                 Assert.Equal(2, window.DisplayedStatement.Rows[2].AccountNames.Count);
+
+                // Described by its second account, the row splits in two and its undo joins both.
+                ColumnTests.Edit(grid, 2, 0, "Service");
+                Select(window, 2);
+                window.SeparateAccounts();
+                Assert.Equal(new[] { "Service", "Sales" }, Descriptions(window, grid).Skip(2).Take(2));
+                window.Undo();
+                Assert.Equal(9, grid.Rows.Count);
+                window.Undo();
                 window.Undo();
                 Assert.Equal(Loaded, Descriptions(window, grid));
                 Assert.Equal(new[] { "Service" }, window.DisplayedStatement.Rows[3].AccountNames);
@@ -103,19 +126,42 @@ namespace PrireTro.Tests.Designer
             using (QswStatement window = DesignerHarness.Open())
             {
                 DataGridView grid = DesignerHarness.Grid(window);
-                AccountCollection dropped = new AccountCollection { window.DisplayedStatement.Accounts["Wages"] };
-                Rectangle target = grid.RectangleToScreen(grid.GetRowDisplayRectangle(2, false));
-                DragEventArgs args = new DragEventArgs(new DataObject(dropped), 0, target.X + 5, target.Y + target.Height / 2,
-                    DragDropEffects.Copy, DragDropEffects.None);
-                Raise(grid, "OnDragEnter", args);
-                Raise(grid, "OnDragDrop", args);
-                Assert.Equal(new[] { "Sales", "Wages" }, window.DisplayedStatement.Rows[2].AccountNames.OrderBy(n => n));
+                var rows = window.DisplayedStatement.Rows;
+                Drop(window, "Wages", 2);
+                Assert.Equal(new[] { "Sales", "Wages" }, rows[2].AccountNames.OrderBy(n => n));
                 Assert.DoesNotContain("Wages", Descriptions(window, grid).Skip(3));
 
                 window.Undo();
                 Assert.Equal(Loaded, Descriptions(window, grid));
-                Assert.Equal(new[] { "Sales" }, window.DisplayedStatement.Rows[2].AccountNames);
-                Assert.Equal(new[] { "Wages" }, window.DisplayedStatement.Rows[7].AccountNames);
+                Assert.Equal(new[] { "Sales" }, rows[2].AccountNames);
+                Assert.Equal(new[] { "Wages" }, rows[7].AccountNames);
+
+                // On a row below the emptied one (the target moves up), and into the insert band.
+                Drop(window, "Sales", 6);
+                Assert.Equal(new[] { "Rent", "Sales" }, rows[5].AccountNames);
+                Assert.Equal(5, grid.SelectedRows[0].Index);
+                window.Undo();
+                Drop(window, "Rent", 4, 4);
+                Assert.Equal(new[] { "Rent" }, rows[4].AccountNames);
+                window.Undo();
+                Assert.Equal(Loaded, Descriptions(window, grid));
+                Assert.Equal("1,000.00", Shown(grid, 2, 1));
+
+                // A refused row takes nothing, even after the pointer passed an insert band.
+                Drop(window, "Sales", 1, 4, 1);
+                Assert.Equal(Loaded, Descriptions(window, grid));
+
+                // On the last row: an account in no row (its row deleted), then one from a row above.
+                Select(window, 6, 8, 9);
+                window.DeleteRow();
+                Drop(window, "Rent", 6);
+                window.Undo();
+                Assert.Equal("200.00", Shown(grid, 6, 1));
+                Drop(window, "Sales", 6);
+                Assert.Equal(5, grid.SelectedRows[0].Index);
+                window.Undo();
+                Assert.Equal(new[] { "", "Income", "Sales", "Service", "Total Income", "Expenses", "Wages" }, Descriptions(window, grid));
+                Assert.Equal(new[] { "Wages" }, rows[6].AccountNames);
             }
         }
 
@@ -129,10 +175,8 @@ namespace PrireTro.Tests.Designer
                 Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, row.X + 5, row.Y + row.Height / 2, 0));
                 window.ReverseSignRow();
                 Assert.False(window.DisplayedStatement.Rows[2].ReverseSign);
-
-                // ReverseSignRow leaves the grid as it was; the amounts change at the next refresh.
-                window.RefreshTable(true);
                 Assert.Equal("-1,000.00", Shown(grid, 2, 1));
+                Assert.True(window.HasChanged);
             }
         }
 
@@ -157,6 +201,29 @@ namespace PrireTro.Tests.Designer
         {
             Assert.Equal(window.DisplayedStatement.Rows.Count, grid.Rows.Count);
             return Enumerable.Range(0, grid.Rows.Count).Select(i => Shown(grid, i, 0)).ToArray();
+        }
+
+        /// <summary>
+        /// Drags the account over the top edge (the insert band) of each row in <paramref name="over"/>
+        /// and drops it on <paramref name="row"/>.
+        /// </summary>
+        private static void Drop(QswStatement window, string account, int row, params int[] over)
+        {
+            DataGridView grid = DesignerHarness.Grid(window);
+            DataObject data = new DataObject(new AccountCollection { window.DisplayedStatement.Accounts[account] });
+            Raise(grid, "OnDragEnter", At(grid, data, row));
+            foreach (int passed in over)
+            {
+                Raise(grid, "OnDragOver", At(grid, data, passed));
+            }
+
+            Raise(grid, "OnDragDrop", At(grid, data, row));
+        }
+
+        private static DragEventArgs At(DataGridView grid, DataObject data, int row)
+        {
+            Rectangle bounds = grid.RectangleToScreen(grid.GetRowDisplayRectangle(row, false));
+            return new DragEventArgs(data, 0, bounds.X + 5, bounds.Y + 1, DragDropEffects.Copy, DragDropEffects.None);
         }
 
         private static void Raise(Control control, string method, object args)
