@@ -7,11 +7,8 @@ namespace StatementModel
     /// </summary>
     public enum ColumnType
     {
-        /// <summary>An empty column; also the fill column that widens the grid in template mode.</summary>
+        /// <summary>An empty column; also the fill column that widens the grid.</summary>
         Blank,
-
-        /// <summary>The trailing fill column in statement mode.</summary>
-        Spacer,
 
         /// <summary>The description column: captions, account names and total labels.</summary>
         Description,

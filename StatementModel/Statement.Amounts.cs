@@ -266,14 +266,16 @@ namespace StatementModel
         }
 
         /// <summary>
-        /// Writes the account amounts and the formulas (a user's formula where it still refers to
-        /// cells of the statement, else the statement's own); clears what the model wrote before
-        /// into cells that no longer take it; with <paramref name="updateDesignText"/> shows the values.
+        /// Writes the account amounts, the account numbers and the formulas (a user's formula where
+        /// it still refers to cells of the statement, else the statement's own); clears what the
+        /// model wrote before into cells that no longer take it; with <paramref name="updateDesignText"/>
+        /// shows the values.
         /// </summary>
         private void RefreshCells(bool updateDesignText)
         {
             Dictionary<Cell, Formula> customFormulas = new Dictionary<Cell, Formula>();
             Dictionary<Cell, string> written = new Dictionary<Cell, string>();
+            HashSet<Cell> numberCells = new HashSet<Cell>();
             for (int rowIndex = 0; rowIndex < Rows.Count; rowIndex++)
             {
                 Row row = Rows[rowIndex];
@@ -285,6 +287,12 @@ namespace StatementModel
                     {
                         decimal? amount = GetAccountAmount(row, Columns[columnIndex]);
                         text = amount.HasValue ? amount.Value.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty;
+                    }
+                    else if (row.RowType == RowType.Account && Columns[columnIndex].ColumnType == ColumnType.AccountNumber)
+                    {
+                        // The numbers of the row's accounts, shown as they are.
+                        text = string.Join(", ", row.AccountNames.Where(name => Accounts != null && Accounts.Contains(name)).Select(name => Accounts[name].Number));
+                        numberCells.Add(cell);
                     }
                     else
                     {
@@ -324,7 +332,8 @@ namespace StatementModel
                 if (updateDesignText)
                 {
                     decimal? value = entry.Value.Length == 0 ? null : GetCellValue(entry.Key, values);
-                    entry.Key.DesignText = value.HasValue ? value.Value.ToString("N2", CultureInfo.CurrentCulture) : string.Empty;
+                    entry.Key.DesignText = numberCells.Contains(entry.Key) ? entry.Value
+                        : value.HasValue ? value.Value.ToString("N2", CultureInfo.CurrentCulture) : string.Empty;
                 }
             }
         }

@@ -310,18 +310,23 @@ namespace StatementModel
         }
 
         /// <summary>
-        /// Changes the type of the column at <paramref name="index"/>, giving its cells the new
-        /// type's styles; a new description column shows the account rows' descriptions.
+        /// Changes the type of the column at <paramref name="index"/>, giving the cells that have the
+        /// old type's styles the new type's styles (a style chosen for a cell stays); a new
+        /// description column shows the account rows' descriptions.
         /// <paramref name="refresh"/> rebuilds the formulas and amounts.
         /// </summary>
         public void UpdateColumnType(ColumnType columnType, int index, bool refresh)
         {
             Column column = Columns[index];
+            ColumnType oldType = column.ColumnType;
             column.ColumnType = columnType;
             foreach (Row row in Rows)
             {
                 Cell cell = row.Cells[index];
-                cell.StyleName = DefaultStyleName(row.RowType, columnType);
+                if (cell.StyleName == DefaultStyleName(row.RowType, oldType))
+                {
+                    cell.StyleName = DefaultStyleName(row.RowType, columnType);
+                }
                 if (columnType == ColumnType.Description && row is AccountRow && string.IsNullOrEmpty(cell.Text))
                 {
                     cell.Text = cell.DesignText = row.Description;
@@ -565,7 +570,7 @@ namespace StatementModel
         private static string DefaultStyleName(RowType rowType, ColumnType columnType)
         {
             string[] styles;
-            if (columnType == ColumnType.Blank || columnType == ColumnType.Spacer || !RowStyles.TryGetValue(rowType, out styles))
+            if (columnType == ColumnType.Blank || !RowStyles.TryGetValue(rowType, out styles))
             {
                 return StyleResources.StyleDefault;
             }
@@ -578,7 +583,8 @@ namespace StatementModel
 
         /// <summary>
         /// Puts the column at <paramref name="index"/> with a cell in every row: the cell it had
-        /// there before its removal, else a new one.
+        /// there before its removal, else a new one; a new cell of a description column shows an
+        /// account row's description.
         /// </summary>
         private void AddColumn(Column column, int index)
         {
@@ -589,6 +595,10 @@ namespace StatementModel
                 if (!column.RemovedCells.TryGetValue(row, out cell))
                 {
                     cell = NewCell(row.RowType, column.ColumnType);
+                    if (column.ColumnType == ColumnType.Description && row is AccountRow)
+                    {
+                        cell.Text = cell.DesignText = row.Description;
+                    }
                 }
                 row.Cells.Insert(index, cell);
             }

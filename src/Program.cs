@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using AccountingHost;
 using PrireTro.Properties;
 using PrireTro.StatementDesigner;
@@ -50,32 +52,89 @@ namespace PrireTro
         }
 
         /// <summary>
-        /// The designer window on the given template: in template mode it loads the template
-        /// itself; in statement mode it shows the statement generated from the template for the
-        /// book's company. The statement covers the company's fiscal year to date, on the accrual
-        /// basis.
+        /// The designer window on the given template, of the statement type the template file
+        /// holds: in template mode it loads the template itself; in statement mode it shows the
+        /// statement generated from the template for the book's company. The statement covers the
+        /// company's fiscal year to date, on the accrual basis. Once loaded, the window is in row
+        /// mode with dragging on, and it owns a small window listing the company's accounts.
         /// </summary>
         internal static QswStatement CreateDesigner(StatementBook book, AccountCollection accounts, string template, bool isStatementMode)
         {
             DateTime today = DateTime.Today;
             DateTime fiscalYearStart = new DateFunctions(book.ClientInfo.FirstMonthFiscalYear, today).FiscalYearStart;
+            string templateFile = FilePath.GetTemplateFileLocation(template);
 
             QswStatement window = new QswStatement();
             window.StatementBook = book;
             window.Accounts = accounts;
             window.StyleSheet = book.Stylesheet;
             window.FileLocation = template;
-            window.TemplateType = StatementTypes.IncomeStatement;
             window.StatementDateRange = new DateRange(fiscalYearStart, today);
             window.StatementBasis = Basis.Accrual;
-            if (isStatementMode)
+            window.IsStatementMode = isStatementMode;
+            try
             {
-                window.IsStatementMode = true;
-                window.DisplayedStatement = Template.Load(FilePath.GetTemplateFileLocation(template), window.TemplateType)
-                    .GenerateStatement(accounts, book);
+                window.TemplateType = (StatementTypes)Enum.Parse(typeof(StatementTypes), (string)XElement.Load(templateFile).Attribute("StatementType"));
+                if (isStatementMode)
+                {
+                    window.DisplayedStatement = Template.Load(templateFile, window.TemplateType).GenerateStatement(accounts, book);
+                }
+            }
+            catch (Exception)
+            {
+                // In template mode the window itself reports a template it cannot load.
+                if (isStatementMode)
+                {
+                    QswMessages.DisplayErrorMessage(string.Format(CultureInfo.CurrentCulture, StatementDesignerResources.MessageTemplateLoadFail, template), StatementDesignerResources.CaptionError);
+                }
             }
 
+            window.Load += delegate
+            {
+                if (window.DisplayedStatement != null)
+                {
+                    window.EnableInteractions(true, true);
+                    CreateAccountsForm(window, accounts).Show();
+                }
+            };
             return window;
+        }
+
+        /// <summary>
+        /// A small window owned by <paramref name="owner"/> listing the accounts by full name, from
+        /// which the selected accounts are dragged as an <see cref="AccountCollection"/>.
+        /// </summary>
+        private static Form CreateAccountsForm(Form owner, AccountCollection accounts)
+        {
+            ListBox list = new ListBox();
+            list.Dock = DockStyle.Fill;
+            list.SelectionMode = SelectionMode.MultiExtended;
+            list.DisplayMember = "FullName";
+            foreach (Account account in accounts)
+            {
+                list.Items.Add(account);
+            }
+            list.MouseMove += delegate(object sender, MouseEventArgs e)
+            {
+                if (e.Button == MouseButtons.Left && list.SelectedItems.Count > 0)
+                {
+                    AccountCollection selected = new AccountCollection();
+                    foreach (Account account in list.SelectedItems)
+                    {
+                        selected.Add(account);
+                    }
+                    list.DoDragDrop(selected, DragDropEffects.Copy);
+                }
+            };
+
+            Form form = new Form();
+            form.Text = "Accounts";
+            form.ClientSize = new Size(200, 300);
+            form.Owner = owner;
+            // Mono does not dispose owned windows with their owner.
+            owner.Disposed += delegate { form.Dispose(); };
+            form.Controls.Add(list);
+            return form;
         }
 
         /// <summary>

@@ -111,7 +111,7 @@ namespace PrireTro.StatementDesigner
                 else if (DoubleUnderlineStyleCommand(styleName))
                 {
                     Command<QswStatement> command = new Command<QswStatement>(this,
-                                            delegate(QswStatement m) { m.DoubleUnderlineStyle(styleName); });
+                                            delegate(QswStatement m) { m.DoubleUnderlineStyleCommand(styleName); });
                     _undoStack.Push(command);
                 }
             }
@@ -476,7 +476,7 @@ namespace PrireTro.StatementDesigner
                 fileName = System.IO.Path.ChangeExtension(fileName, FileTypeHelper.GetFileTypeExtension(FileTypeHelper.FileType.IsxTemplate));
                 string templateGroup = GetTemplateGroup(this._displayedStatement.StatementTypes);
                 // When AddTemplate returns false, a plain Save overwrites the existing file
-                // through SaveAsTemplate. A Save As with a name already in use writes nothing.
+                // the same way. A Save As with a name already in use writes nothing.
                 if (templateAccess.AddTemplate(templateGroup, fileName, this._templateName, String.Empty,
                     _displayedStatement.StatementTypes))
                 {
@@ -486,7 +486,7 @@ namespace PrireTro.StatementDesigner
                 else if (!saveAs)
                 {
                     fileName = System.IO.Path.Combine(FilePath.CustomTemplateFolderLocation(false), fileName);
-                    _displayedStatement.SaveAsTemplate(fileName, System.IO.Path.GetFileNameWithoutExtension(fileName));
+                    CreateAndSaveTemplate(fileName);
                 }
             }
         }

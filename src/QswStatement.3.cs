@@ -870,7 +870,7 @@ namespace PrireTro.StatementDesigner
                 return result;
             }
 
-            if (this._cellStyles.ContainsKey(styleName))
+            if (this._cellStyles.ContainsKey(styleName) && this._cellStyles[styleName].IswStyle.IndentLevel > 0)
             {
                 CellStyleInfo styleInfo = this._cellStyles[styleName];
                 // Outdent stops at 0, so the indent level never goes negative.

@@ -243,10 +243,10 @@ namespace PrireTro.StatementDesigner
       {
         Text = DisplayedStatement.Name;
 
-        // A trailing spacer column is added at index -1 and tagged with _specialFillColumnName. It
+        // A trailing blank column is added at index -1 and tagged with _specialFillColumnName. It
         // becomes the last grid column, which is set to Fill below so the grid spans the window
         // width.
-        Column fillColumn = _displayedStatement.InsertColumn(ColumnType.Spacer, -1);
+        Column fillColumn = _displayedStatement.InsertColumn(ColumnType.Blank, -1);
         fillColumn.Name = _specialFillColumnName;
 
         DisplayedStatement.Basis = _statementBasis;

@@ -939,12 +939,11 @@ namespace PrireTro.StatementDesigner
         private void QswStatement_Resize(object sender, EventArgs e)
         {
             // The header and footer are resized only when one of them is visible. Both are kept as
-            // wide as the grid and at the fixed header height.
+            // wide as the grid, each at its own fixed height.
             if (HeaderControl.Visible || FooterControl.Visible)
             {
-                HeaderControl.Size = FooterControl.Size =
-                                     new Size(StatementGridView.Width,
-                                              _headerHeight);
+                HeaderControl.Size = new Size(StatementGridView.Width, _headerHeight);
+                FooterControl.Size = new Size(StatementGridView.Width, _footerHeight);
             }
         }
 

@@ -36,6 +36,7 @@ namespace PrireTro.Tests.Designer
                 window.Undo();
                 Assert.Equal(before, Types(window));
                 Assert.StartsWith("Budget", (string)grid.Rows[0].Cells[2].Value);
+                Assert.Equal("TotalAmountsDU", window.DisplayedStatement.Rows[9].Cells[2].StyleName);
             }
         }
 
@@ -142,6 +143,28 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal("=SUM(B3:B4)", statement.Rows[4].Cells[1].Text);
                 Assert.Equal("=SUM(B7:B8)", statement.Rows[8].Cells[1].Text);
                 Assert.Equal("1,000.00", grid.Rows[9].Cells[1].Value);
+            }
+        }
+
+        [Fact]
+        public void AccountNumberAndNewAccountNameColumnsShowTheRowsAccounts()
+        {
+            using (QswStatement window = DesignerHarness.Open())
+            {
+                DataGridView grid = SelectColumns(window, 1);
+                window.InsertColumnType(ColumnUIType.AccountNumber);
+                Assert.Equal("4000", grid.Rows[2].Cells[1].Value);
+                window.EnableInteractions(true, true);
+                grid.ClearSelection();
+                grid.Rows[2].Selected = grid.Rows[3].Selected = true;
+                window.CombineSelectedAccounts();
+                Assert.Equal("4000, 4100", grid.Rows[2].Cells[1].Value);
+
+                SelectColumns(window, 0);
+                window.DeleteColumn();
+                SelectColumns(window, 0);
+                window.InsertColumnType(ColumnUIType.Description);
+                Assert.Equal("Sales", grid.Rows[2].Cells[0].Value);
             }
         }
 

@@ -55,6 +55,22 @@ namespace PrireTro.Tests.Designer
         }
 
         [Fact]
+        public void UndoneDoubleUnderlineAndOutdentAtLevelZeroLeaveNothingToUndo()
+        {
+            using (QswStatement window = DesignerHarness.Open())
+            {
+                ClickCell(window, 0, 1);
+                Style style = window.CurrentCellStyle;
+                window.DoubleUnderlineStyle(window.CurrentCellStyleName);
+                window.Undo();
+                window.OutdentStyle(window.CurrentCellStyleName);
+                window.Undo();
+                Assert.Equal(IswUnderlineStyle.xlUnderlineStyleNone, style.Font.UnderlineIswStyle);
+                Assert.Equal(0, style.IndentLevel);
+            }
+        }
+
+        [Fact]
         public void UnderliningAnAmountCellSwitchesItsRowToTheVariantStyle()
         {
             using (QswStatement window = DesignerHarness.Open())

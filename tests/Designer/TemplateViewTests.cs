@@ -51,6 +51,31 @@ namespace PrireTro.Tests.Designer
                 Func<bool> noName = DesignerHarness.DismissMessageBox();
                 Assert.False(window.SaveTemplate(folder, false));
                 Assert.True(noName());
+
+                // Saving again under a registered name saves the same clean template, without the fill column.
+                window.TemplateName = "Again " + Guid.NewGuid().ToString("N");
+                window.SaveTemplate(false);
+                window.RestoreFillColumn();
+                window.SaveTemplate(false);
+                saved = Template.Load(Path.Combine(FilePath.CustomTemplateFolderLocation(false), window.TemplateName + ".isx"), StatementTypes.IncomeStatement);
+                Assert.Equal(3, saved.Columns.Count);
+            }
+        }
+
+        [Fact]
+        public void ResizingWithHeaderAndFooterShownKeepsTheirHeights()
+        {
+            using (QswStatement window = DesignerHarness.Open())
+            {
+                DataGridView grid = DesignerHarness.Grid(window);
+                Control footer = Field<Control>(window, "FooterControl");
+                int gridHeight = grid.Height;
+                window.ShowHeaderFooterControls();
+                int footerHeight = footer.Height;
+                window.Width += 40;
+                Assert.Equal(footerHeight, footer.Height);
+                window.HideHeaderFooterControls();
+                Assert.Equal(gridHeight, grid.Height);
             }
         }
 
