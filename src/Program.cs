@@ -145,7 +145,7 @@ namespace PrireTro
         {
             Form form = new Form();
             form.Text = "Appearance";
-            form.ClientSize = new Size(680, 550);
+            form.ClientSize = new Size(680, 740);
 
             AppearanceControl appearance = new AppearanceControl();
             appearance.Workbook = book;

@@ -781,6 +781,7 @@ namespace PrireTro.StatementDesigner.Components
 					if (LoadStyleSheet(fileInfo.FullName, true))
 					{
 						LoadStyles();
+						_undoStack.Clear();
 						StyleToolBox.CellStyles = _cellStyles;
 						UpdateView();
 						//update other menu item status
@@ -816,13 +817,13 @@ namespace PrireTro.StatementDesigner.Components
 					{
 						CellStyleInfo cellStyleInfo = _cellStyles[name];
 						//remove indentation if indent level  > 0
+						success |= cellStyleInfo.IswStyle.IndentLevel > 0;
 						cellStyleInfo.IswStyle.IndentLevel = cellStyleInfo.IswStyle.IndentLevel > 0 ? cellStyleInfo.IswStyle.IndentLevel - 1 : cellStyleInfo.IswStyle.IndentLevel;
 						cellStyleInfo.CellStyle = StyleUtils.ConvertStyle(cellStyleInfo.IswStyle);
 					}
 				}
 
 				UpdateView();
-				success = true;
 			}
 			return success;
 		}
@@ -926,11 +927,15 @@ namespace PrireTro.StatementDesigner.Components
 				string selectedFontSize = selectedStyle.Font.Size.ToString();
 				if (!FontFormattingToolStripComboBox.SelectedItem.Equals(selectedStyle.Font.Name))
 				{
+					FontFormattingToolStripComboBox.SelectedIndexChanged -= FontFormattingToolStripComboBox_SelectedIndexChanged;
 					FontFormattingToolStripComboBox.SelectedItem = selectedStyle.Font.Name;
+					FontFormattingToolStripComboBox.SelectedIndexChanged += FontFormattingToolStripComboBox_SelectedIndexChanged;
 				}
 				if (!FontSizeFormattingToolStripComboBox.SelectedItem.Equals(selectedFontSize))
 				{
+					FontSizeFormattingToolStripComboBox.SelectedIndexChanged -= FontSizeFormattingToolStripComboBox_SelectedIndexChanged;
 					FontSizeFormattingToolStripComboBox.SelectedItem = selectedFontSize;
+					FontSizeFormattingToolStripComboBox.SelectedIndexChanged += FontSizeFormattingToolStripComboBox_SelectedIndexChanged;
 				}
 
 				BoldFormattingToolStripButton.Checked = selectedStyle.Font.Bold;
@@ -1059,19 +1064,18 @@ namespace PrireTro.StatementDesigner.Components
 				{
 					// Invalid characters are stripped before trimming. When nothing is left,
 					// nothing is saved.
-					string filePath = FilePath.RemoveInvalidCharsFromFileName(dialog.StyleSetName);
+					string filePath = FilePath.RemoveInvalidCharsFromFileName(dialog.StyleSetName).Trim();
 					if (!string.IsNullOrEmpty(filePath))
 					{
-						filePath = filePath.Trim();
 						//file extension might get removed - we have to make sure that it gets added ourselves					
 						string path = Path.Combine(FilePath.MyStylesheets,filePath);
 						// ChangeExtension replaces whatever follows the last dot; e.g. the name
 						// "Q1.Final" becomes "Q1" with the stylesheet extension.
 						path = Path.ChangeExtension(path,FileTypeHelper.GetFileTypeExtension(FileTypeHelper.FileType.Stylesheet));
-						_styleSheet.Path = path;
 						// Answering anything but Yes leaves the existing file and the menu as they
 						// were.
-						if (File.Exists(path))
+						bool exists = File.Exists(path);
+						if (exists)
 						{
 							DialogResult overwriteResult = OpsManager.Show(PrireTro.Properties.MessageBoxText.StyleSheetOkayToOverwrite,PrireTro.Properties.MessageBoxText.StyleSheetAlreadyExistsCaption, 
 								MessageBoxButtons.YesNo,
@@ -1081,10 +1085,13 @@ namespace PrireTro.StatementDesigner.Components
 							if (overwriteResult != DialogResult.Yes)
 								return;
 						}
+						_styleSheet.Path = path;
 						_styleSheet.Save(path);
 						// StyleSheetName stays empty until a set has been saved here; it then
 						// holds the full path of the saved file.
 						_styleSheetName = path; //used by new reports wizard
+						if (exists)
+							return;
 						string name = Path.GetFileNameWithoutExtension(path);
 						FileInfo info = new FileInfo(path);
 						ToolStripMenuItem item = CreateMenuItem(info, name);
@@ -1109,6 +1116,7 @@ namespace PrireTro.StatementDesigner.Components
 			SelectStyleCells(BodyGridView, e.StyleNames);
 			SelectStyleCells(FooterGridView, e.StyleNames);
 			_suppressSelectionChangedEvent = false;
+			_selectedStyleName = e.StyleNames[0];
 		}
 
 		private void UndoFormattingToolStripButton_Click(object sender, EventArgs e)

@@ -98,6 +98,71 @@ namespace PrireTro.Tests.Designer
         }
 
         [Fact]
+        public void UndoTakesBackOnlyRealChangesToTheShownSet()
+        {
+            using (Form form = Open())
+            {
+                DataGridView body = Grid(form, "BodyGridView");
+                ToolStripItem bold = Item(form, "BoldFormattingToolStripButton"), undo = Item(form, "UndoFormattingToolStripButton");
+                // Showing a cell's style in the font and size boxes pushes nothing.
+                Select(body, 0, 11);
+                bold.PerformClick();
+                Select(Grid(form, "HeaderGridView"), 1, 0);
+                Select(body, 1, 11);
+                undo.PerformClick();
+                Assert.False(Preview(body, 0, 11).Font.Bold);
+
+                // An outdent at indent level 0 pushes nothing.
+                Select(body, 0, 1);
+                int indent = Preview(body, 0, 1).Padding.Left;
+                Item(form, "OutdentFormattingToolStripButton").PerformClick();
+                undo.PerformClick();
+                Assert.Equal(indent, Preview(body, 0, 1).Padding.Left);
+
+                // Undo does not reach into the newly switched-to set.
+                Select(body, 0, 11);
+                bold.PerformClick();
+                ShippedSetItem(form).PerformClick();
+                undo.PerformClick();
+                Assert.False(Preview(body, 0, 11).Font.Bold);
+            }
+        }
+
+        [Fact]
+        public void SaveAsNewStyleSetSkipsABlankNameAndADeclinedOverwriteAndKeepsOneEntryPerSet()
+        {
+            using (Form form = Open())
+            {
+                var sets = ((ToolStripMenuItem)Item(form, "SwitchStyleSetToolStripMenuItem")).DropDownItems;
+                int count = sets.Count;
+                SaveAs(form, "   ", null);
+                SaveAs(form, "Annual", null);
+                SaveAs(form, "Annual", DialogResult.Yes);
+                Assert.Equal(count + 1, sets.Count);
+
+                SaveAs(form, "Monthly", null);
+                Select(Grid(form, "BodyGridView"), 0, 11);
+                Item(form, "BoldFormattingToolStripButton").PerformClick();
+                SaveAs(form, "Annual", DialogResult.No);
+                form.AcceptButton.PerformClick();
+                Assert.False(Bold(Path.Combine(FilePath.MyStylesheets, "Annual.qss"), "AccountLabel"));
+            }
+        }
+
+        [Fact]
+        public void TheToolbarActsOnAStyleChosenInTheListThatHasNoPreviewCell()
+        {
+            using (Form form = Open())
+            {
+                var toolBox = (AppearanceToolBox)form.Controls.Find("StyleToolBox", true)[0];
+                Select(Grid(form, "BodyGridView"), 0, 11);
+                ((ListBox)toolBox.Controls[0]).SelectedItem = "Footer2";
+                Item(form, "BoldFormattingToolStripButton").PerformClick();
+                Assert.True(toolBox.CellStyles["Footer2"].IswStyle.Font.Bold);
+            }
+        }
+
+        [Fact]
         public void OkSavesTheSheetWritesThePreferenceAndAppliesItToTheBook()
         {
             using (Form form = Open())
