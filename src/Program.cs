@@ -131,6 +131,8 @@ namespace PrireTro
             form.Text = "Accounts";
             form.ClientSize = new Size(200, 300);
             form.Owner = owner;
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = new Point(owner.Right, owner.Top);
             // Mono does not dispose owned windows with their owner.
             owner.Disposed += delegate { form.Dispose(); };
             form.Controls.Add(list);
