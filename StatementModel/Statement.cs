@@ -181,14 +181,6 @@ namespace StatementModel
         }
 
         /// <summary>
-        /// A copy of the row, with the same name, to be inserted again by InsertClonedRow.
-        /// </summary>
-        public Row CreateTemplateRow(Row row)
-        {
-            return row.Clone();
-        }
-
-        /// <summary>
         /// Inserts <paramref name="row"/> itself at <paramref name="index"/> (-1 appends) with that
         /// description; <paramref name="refresh"/> rebuilds the formulas and amounts.
         /// </summary>

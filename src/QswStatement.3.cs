@@ -511,12 +511,11 @@ namespace PrireTro.StatementDesigner
                     // The live row itself is moved, not a clone, so RestoreMovedRows (also of an
                     // earlier move) finds it by IndexOf.
                     StatementModel.Row templateRow = this._displayedStatement.Rows[index];
-                    templateRow.Description = this._displayedStatement.Rows[index].Description;
                     originalRows.Add(templateRow);
                     removedIndexes.Add(index);
                     this._displayedStatement.RemoveRow(index, true);
 
-                    // The view row is inserted before the model clone so both stay index-aligned
+                    // The view row is inserted before the model row so both stay index-aligned
                     // while later iterations compute their indexes.
                     _statementTable.Rows.InsertAt(newRow, toIndex);
 
@@ -646,7 +645,6 @@ namespace PrireTro.StatementDesigner
                     DataRowView dataRow = dgRow.DataBoundItem as DataRowView;
                     newRow.ItemArray = dataRow.Row.ItemArray;
                     StatementModel.Row templateRow = this._displayedStatement.Rows[currentIndex];
-                    templateRow.Description = this._displayedStatement.Rows[currentIndex].Description;
                     // The model row is removed by index, but no DataRow is removed here.
                     // RefreshTable below rebuilds the table from the model.
                     this._displayedStatement.RemoveRow(currentIndex);
