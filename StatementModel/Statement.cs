@@ -303,14 +303,19 @@ namespace StatementModel
 
         /// <summary>
         /// Changes the type of the column at <paramref name="index"/>, giving the cells that have the
-        /// old type's styles the new type's styles (a style chosen for a cell stays); a new
-        /// description column shows the account rows' descriptions.
+        /// old type's styles the new type's styles (a style chosen for a cell stays) and a header
+        /// format that is the old type's default the new type's; a new description column shows the
+        /// account rows' descriptions where its cells held nothing or only what the model wrote.
         /// <paramref name="refresh"/> rebuilds the formulas and amounts.
         /// </summary>
         public void UpdateColumnType(ColumnType columnType, int index, bool refresh)
         {
             Column column = Columns[index];
             ColumnType oldType = column.ColumnType;
+            if (column.DateDisplayFormat == DefaultDateDisplayFormat(oldType))
+            {
+                column.DateDisplayFormat = string.Empty;
+            }
             column.ColumnType = columnType;
             foreach (Row row in Rows)
             {
@@ -319,7 +324,9 @@ namespace StatementModel
                 {
                     cell.StyleName = DefaultStyleName(row.RowType, columnType);
                 }
-                if (columnType == ColumnType.Description && row is AccountRow && string.IsNullOrEmpty(cell.Text))
+                string written;
+                if (columnType == ColumnType.Description && row is AccountRow
+                    && (string.IsNullOrEmpty(cell.Text) || _modelTexts.TryGetValue(cell, out written) && cell.Text == written))
                 {
                     cell.Text = cell.DesignText = row.Description;
                 }

@@ -114,15 +114,25 @@ namespace PrireTro
             {
                 list.Items.Add(account);
             }
+            // As in the grid, a press remembers the system drag rectangle around it, and the accounts
+            // selected then are dragged once the pointer leaves it.
+            Rectangle dragBox = Rectangle.Empty;
+            AccountCollection selected = new AccountCollection();
+            list.MouseDown += delegate(object sender, MouseEventArgs e)
+            {
+                Size dragSize = SystemInformation.DragSize;
+                dragBox = new Rectangle(new Point(e.X - (dragSize.Width / 2), e.Y - (dragSize.Height / 2)), dragSize);
+                selected = new AccountCollection();
+                foreach (Account account in list.SelectedItems)
+                {
+                    selected.Add(account);
+                }
+            };
             list.MouseMove += delegate(object sender, MouseEventArgs e)
             {
-                if (e.Button == MouseButtons.Left && list.SelectedItems.Count > 0)
+                if (e.Button == MouseButtons.Left && selected.Count > 0 && dragBox != Rectangle.Empty && !dragBox.Contains(e.X, e.Y))
                 {
-                    AccountCollection selected = new AccountCollection();
-                    foreach (Account account in list.SelectedItems)
-                    {
-                        selected.Add(account);
-                    }
+                    dragBox = Rectangle.Empty;
                     list.DoDragDrop(selected, DragDropEffects.Copy);
                 }
             };

@@ -664,7 +664,7 @@ namespace PrireTro.StatementDesigner
             HeaderControl.Visible = false;
             FooterControl.Visible = false;
             // This reverses ShowHeaderFooterControls: the grid spans from the header's top to the
-            // footer's bottom. It relies on the controls not having moved since they were shown.
+            // footer's bottom, which is anchored to the bottom edge as the window is resized.
             int gridTop = HeaderControl.Location.Y;
             int gridBottom = FooterControl.Location.Y + FooterControl.Size.Height;
             int gridHeight = gridBottom - gridTop;

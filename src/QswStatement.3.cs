@@ -647,7 +647,7 @@ namespace PrireTro.StatementDesigner
                     StatementModel.Row templateRow = this._displayedStatement.Rows[currentIndex];
                     // The model row is removed by index, but no DataRow is removed here.
                     // RefreshTable below rebuilds the table from the model.
-                    this._displayedStatement.RemoveRow(currentIndex);
+                    this._displayedStatement.RemoveRow(currentIndex, true);
 
                     _statementTable.Rows.InsertAt(newRow, originalIndex);
                     this._displayedStatement.InsertClonedRow(templateRow, originalIndex, templateRow.Description, true);

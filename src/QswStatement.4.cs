@@ -155,8 +155,12 @@ namespace PrireTro.StatementDesigner
 
         private void UpdateColumnType(ColumnUIType columnType, Int32 columnIndex)
         {
-            // The original type is read before the change so the undo command can put it back.
-            ColumnType originalType = _displayedStatement.Columns[columnIndex].ColumnType;
+            // The original type, header format and cells are read before the change so the undo
+            // command can put them back.
+            Column column = _displayedStatement.Columns[columnIndex];
+            ColumnType originalType = column.ColumnType;
+            string originalFormat = column.DateDisplayFormat;
+            var originalCells = _displayedStatement.Rows.Select(row => row.Cells[columnIndex]).Select(cell => new { cell.Text, cell.StyleName }).ToList();
 
             ColumnType modelColumnType = ConvertToModelColumnType(columnType);
             UpdateColumnType(modelColumnType, columnIndex);
@@ -166,6 +170,20 @@ namespace PrireTro.StatementDesigner
             Command<QswStatement> changeColumnTypeCommand = new Command<QswStatement>(this, (statement) =>
             {
                 statement.UpdateColumnType(originalType, columnIndex);
+                column.DateDisplayFormat = originalFormat;
+                // A changed cell gets its stored text back, a formula through the statement, as an
+                // undone cell edit does.
+                for (int i = 0; i < originalCells.Count; i++)
+                {
+                    Cell cell = statement._displayedStatement.Rows[i].Cells[columnIndex];
+                    cell.StyleName = originalCells[i].StyleName;
+                    if (cell.Text != originalCells[i].Text)
+                    {
+                        cell.DesignText = cell.Text = originalCells[i].Text;
+                        statement._displayedStatement.UpdateFromFormula(cell.Text, columnIndex, i);
+                    }
+                }
+                statement.RefreshTable(false);
             });
 
             _undoStack.Push(changeColumnTypeCommand);

@@ -144,6 +144,8 @@ namespace PrireTro.StatementDesigner
 			// 
 			// FooterControl
 			// 
+			this.FooterControl.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
+			| System.Windows.Forms.AnchorStyles.Right)));
 			this.FooterControl.Location = new System.Drawing.Point(0, 481);
 			this.FooterControl.Name = "FooterControl";
 			this.FooterControl.Size = new System.Drawing.Size(884, 80);

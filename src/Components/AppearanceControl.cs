@@ -1117,6 +1117,9 @@ namespace PrireTro.StatementDesigner.Components
 			SelectStyleCells(FooterGridView, e.StyleNames);
 			_suppressSelectionChangedEvent = false;
 			_selectedStyleName = e.StyleNames[0];
+			// The toolbar shows the chosen style, as a click on its cell does (SelectCells).
+			Style style = _cellStyles[_selectedStyleName].IswStyle;
+			UpdateStyleControls(style, style.HorizontalIswAlignment == Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignCenter || style.HorizontalIswAlignment == Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignLeft);
 		}
 
 		private void UndoFormattingToolStripButton_Click(object sender, EventArgs e)

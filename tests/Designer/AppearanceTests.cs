@@ -155,8 +155,10 @@ namespace PrireTro.Tests.Designer
             using (Form form = Open())
             {
                 var toolBox = (AppearanceToolBox)form.Controls.Find("StyleToolBox", true)[0];
-                Select(Grid(form, "BodyGridView"), 0, 11);
+                Select(Grid(form, "HeaderGridView"), 1, 0);
                 ((ListBox)toolBox.Controls[0]).SelectedItem = "Footer2";
+                var footer2 = toolBox.CellStyles["Footer2"].IswStyle.Font;
+                Assert.Equal(new object[] { footer2.Name, footer2.Size.ToString(), footer2.Bold }, ToolState(form));
                 Item(form, "BoldFormattingToolStripButton").PerformClick();
                 Assert.True(toolBox.CellStyles["Footer2"].IswStyle.Font.Bold);
             }

@@ -37,6 +37,17 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal(before, Types(window));
                 Assert.StartsWith("Budget", (string)grid.Rows[0].Cells[2].Value);
                 Assert.Equal("TotalAmountsDU", window.DisplayedStatement.Rows[9].Cells[2].StyleName);
+
+                // Amounts take the new type's default header; the description column comes back whole.
+                SelectColumns(window, 1);
+                window.UpdateColumnType(ColumnUIType.Budget);
+                Assert.StartsWith("Budget", (string)grid.Rows[0].Cells[1].Value);
+                string[] labels = Column(window, 0);
+                SelectColumns(window, 0);
+                window.UpdateColumnType(ColumnUIType.QuickBooksData);
+                window.Undo();
+                Assert.Equal(labels, Column(window, 0));
+                Assert.Equal(string.Empty, window.DisplayedStatement.Columns[0].DateDisplayFormat);
             }
         }
 
@@ -154,6 +165,10 @@ namespace PrireTro.Tests.Designer
                 DataGridView grid = SelectColumns(window, 1);
                 window.InsertColumnType(ColumnUIType.AccountNumber);
                 Assert.Equal("4000", grid.Rows[2].Cells[1].Value);
+                SelectColumns(window, 1);
+                window.UpdateColumnType(ColumnUIType.Description);
+                Assert.Equal("Sales", grid.Rows[2].Cells[1].Value);
+                window.Undo();
                 window.EnableInteractions(true, true);
                 grid.ClearSelection();
                 grid.Rows[2].Selected = grid.Rows[3].Selected = true;
@@ -246,6 +261,12 @@ namespace PrireTro.Tests.Designer
         private static ColumnType[] Types(QswStatement window)
         {
             return window.DisplayedStatement.Columns.Cast<Column>().Select(c => c.ColumnType).ToArray();
+        }
+
+        // Each cell's stored text and style in the column.
+        private static string[] Column(QswStatement window, int index)
+        {
+            return window.DisplayedStatement.Rows.Cast<Row>().Select(r => r.Cells[index].Text + "/" + r.Cells[index].StyleName).ToArray();
         }
 
         private static string[] Names(QswStatement window)

@@ -84,6 +84,14 @@ namespace PrireTro.Tests.Designer
                 window.Undo();
                 window.Undo();
                 Assert.Equal(Loaded, Descriptions(window, grid));
+
+                // A user formula naming a moved row follows it there and back.
+                ColumnTests.Edit(grid, 9, 1, "=B3-B9");
+                Select(window, 2);
+                window.MoveRow(false);
+                Assert.Equal("=B4-B9", window.DisplayedStatement.Rows[9].Cells[1].Text);
+                window.Undo();
+                Assert.Equal("=B3-B9", window.DisplayedStatement.Rows[9].Cells[1].Text);
             }
         }
 

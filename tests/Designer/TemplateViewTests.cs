@@ -72,10 +72,11 @@ namespace PrireTro.Tests.Designer
                 int gridHeight = grid.Height;
                 window.ShowHeaderFooterControls();
                 int footerHeight = footer.Height;
-                window.Width += 40;
+                window.Size += new System.Drawing.Size(40, 40);
                 Assert.Equal(footerHeight, footer.Height);
+                Assert.Equal(grid.Bottom, footer.Top);
                 window.HideHeaderFooterControls();
-                Assert.Equal(gridHeight, grid.Height);
+                Assert.Equal(gridHeight + 40, grid.Height);
             }
         }
 
