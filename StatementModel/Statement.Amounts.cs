@@ -22,7 +22,7 @@ namespace StatementModel
         private readonly Dictionary<Cell, string> _modelTexts = new Dictionary<Cell, string>();
 
         /// <summary>Formulas the user gave cells in place of the statement's own.</summary>
-        private Dictionary<Cell, Formula> _customFormulas = new Dictionary<Cell, Formula>();
+        private readonly Dictionary<Cell, Formula> _customFormulas = new Dictionary<Cell, Formula>();
 
         /// <summary>Amounts are shown in this unit (1: as they are, 1000: in thousands).</summary>
         private int _amountUnit = 1;
@@ -273,7 +273,6 @@ namespace StatementModel
         /// </summary>
         private void RefreshCells(bool updateDesignText)
         {
-            Dictionary<Cell, Formula> customFormulas = new Dictionary<Cell, Formula>();
             Dictionary<Cell, string> written = new Dictionary<Cell, string>();
             HashSet<Cell> numberCells = new HashSet<Cell>();
             for (int rowIndex = 0; rowIndex < Rows.Count; rowIndex++)
@@ -299,13 +298,10 @@ namespace StatementModel
                         Formula formula = GetDefaultFormula(rowIndex, columnIndex);
                         Formula custom;
                         string customText = null;
+                        // A user's formula is kept while it cannot be shown, for an undo that brings its cells back.
                         if (formula != null && _customFormulas.TryGetValue(cell, out custom))
                         {
                             customText = RenderFormula(custom);
-                            if (customText != null)
-                            {
-                                customFormulas[cell] = custom;
-                            }
                         }
                         text = customText ?? (formula == null ? null : RenderFormula(formula));
                     }
@@ -323,7 +319,6 @@ namespace StatementModel
                 }
             }
 
-            _customFormulas = customFormulas;
             _modelTexts.Clear();
             Dictionary<Cell, decimal?> values = new Dictionary<Cell, decimal?>();
             foreach (KeyValuePair<Cell, string> entry in written)

@@ -160,7 +160,7 @@ namespace PrireTro.StatementDesigner
             Column column = _displayedStatement.Columns[columnIndex];
             ColumnType originalType = column.ColumnType;
             string originalFormat = column.DateDisplayFormat;
-            var originalCells = _displayedStatement.Rows.Select(row => row.Cells[columnIndex]).Select(cell => new { cell.Text, cell.StyleName }).ToList();
+            var originalCells = _displayedStatement.Rows.Select(row => row.Cells[columnIndex]).Select(cell => new { cell.Text, cell.DesignText, cell.StyleName }).ToList();
 
             ColumnType modelColumnType = ConvertToModelColumnType(columnType);
             UpdateColumnType(modelColumnType, columnIndex);
@@ -171,15 +171,16 @@ namespace PrireTro.StatementDesigner
             {
                 statement.UpdateColumnType(originalType, columnIndex);
                 column.DateDisplayFormat = originalFormat;
-                // A changed cell gets its stored text back, a formula through the statement, as an
-                // undone cell edit does.
+                // Each cell gets its shown text back, and a changed one its stored text, a formula
+                // through the statement, as an undone cell edit does.
                 for (int i = 0; i < originalCells.Count; i++)
                 {
                     Cell cell = statement._displayedStatement.Rows[i].Cells[columnIndex];
                     cell.StyleName = originalCells[i].StyleName;
+                    cell.DesignText = originalCells[i].DesignText;
                     if (cell.Text != originalCells[i].Text)
                     {
-                        cell.DesignText = cell.Text = originalCells[i].Text;
+                        cell.Text = originalCells[i].Text;
                         statement._displayedStatement.UpdateFromFormula(cell.Text, columnIndex, i);
                     }
                 }

@@ -346,8 +346,8 @@ namespace PrireTro.StatementDesigner
             else
             {
                 // The clicked column is remembered for the insert and change column-type menu
-                // commands.
-                _currentColumnIndex = _currentColumn;
+                // commands; a right-click outside any column leaves them on the selected column.
+                _currentColumnIndex = _currentColumn == -1 && e.Button == MouseButtons.Right && StatementGridView.SelectedColumns.Count > 0 ? StatementGridView.SelectedColumns[0].Index : _currentColumn;
                 if (_currentColumnIndex > -1 && _currentColumnIndex < StatementGridView.Columns.Count &&
                     e.Button == MouseButtons.Right && !StatementGridView.Columns[_currentColumnIndex].Selected)
                 {

@@ -411,7 +411,11 @@ namespace PrireTro.StatementDesigner.Components
 			{
 				ICommand undoCommand = _undoStack.Pop();
 				if (undoCommand != null)
+				{
 					undoCommand.Execute();
+					// The toolbar shows the selected style as it now is, as a click on its cell does.
+					UpdateStyleControls(_cellStyles[_selectedStyleName].IswStyle, IndentFormattingToolStripButton.Enabled);
+				}
 			}
 		}
 

@@ -52,10 +52,12 @@ namespace PrireTro.Tests.Designer
                 void Check(Action apply, Func<DataGridViewCellStyle, object> read, object expected)
                 {
                     object before = read(Preview(body, 0, 11));
+                    object[] toolState = ToolState(form);
                     apply();
                     Assert.Equal(expected, read(Preview(body, 0, 11)));
                     Item(form, "UndoFormattingToolStripButton").PerformClick();
                     Assert.Equal(before, read(Preview(body, 0, 11)));
+                    Assert.Equal(toolState, ToolState(form));
                 }
 
                 int indent = Preview(body, 0, 11).Padding.Left;

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -48,6 +49,13 @@ namespace PrireTro.Tests.Designer
                 window.Undo();
                 Assert.Equal(labels, Column(window, 0));
                 Assert.Equal(string.Empty, window.DisplayedStatement.Columns[0].DateDisplayFormat);
+
+                // A right-click in the row-header strip leaves the menu on the selected column.
+                SelectColumns(window, 2);
+                Rectangle rowHeader = grid.GetCellDisplayRectangle(-1, 6, false);
+                RowTests.Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, rowHeader.X + 5, rowHeader.Y + 5, 0));
+                TemplateViewTests.Field<ToolStripMenuItem>(window, "VarianceToolStripMenuItem1").PerformClick();
+                Assert.Equal(ColumnType.Variance, Types(window)[2]);
             }
         }
 
@@ -154,6 +162,15 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal("=SUM(B3:B4)", statement.Rows[4].Cells[1].Text);
                 Assert.Equal("=SUM(B7:B8)", statement.Rows[8].Cells[1].Text);
                 Assert.Equal("1,000.00", grid.Rows[9].Cells[1].Value);
+
+                // A user's formula that no default formula stands behind for a while comes back with the undo.
+                SelectColumns(window, 3);
+                window.InsertColumnType(ColumnUIType.Variance);
+                Edit(grid, 2, 3, "=C3-B3");
+                SelectColumns(window, 1);
+                window.UpdateColumnType(ColumnUIType.Blank);
+                window.Undo();
+                Assert.Equal("=C3-B3", statement.Rows[2].Cells[3].Text);
             }
         }
 
@@ -165,10 +182,12 @@ namespace PrireTro.Tests.Designer
                 DataGridView grid = SelectColumns(window, 1);
                 window.InsertColumnType(ColumnUIType.AccountNumber);
                 Assert.Equal("4000", grid.Rows[2].Cells[1].Value);
+                object[] numbers = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value).ToArray();
                 SelectColumns(window, 1);
                 window.UpdateColumnType(ColumnUIType.Description);
                 Assert.Equal("Sales", grid.Rows[2].Cells[1].Value);
                 window.Undo();
+                Assert.Equal(numbers, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
                 window.EnableInteractions(true, true);
                 grid.ClearSelection();
                 grid.Rows[2].Selected = grid.Rows[3].Selected = true;

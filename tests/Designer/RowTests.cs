@@ -44,6 +44,7 @@ namespace PrireTro.Tests.Designer
         {
             using (QswStatement window = DesignerHarness.Open())
             {
+                ColumnTests.Edit(DesignerHarness.Grid(window), 9, 1, "=B5-B7");
                 DataGridView grid = Select(window, 6, 2);
                 window.DeleteRow();
                 Assert.Equal(new[] { "", "Income", "Service", "Total Income", "Expenses", "Wages", "Total Expenses", "Net Income" }, Descriptions(window, grid));
@@ -53,6 +54,7 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal(new[] { "Sales" }, window.DisplayedStatement.Rows[2].AccountNames);
                 Assert.Equal(new[] { "Rent" }, window.DisplayedStatement.Rows[6].AccountNames);
                 Assert.Equal("1,000.00", Shown(grid, 2, 1));
+                Assert.Equal("=B5-B7", window.DisplayedStatement.Rows[9].Cells[1].Text);
             }
         }
 
@@ -234,7 +236,7 @@ namespace PrireTro.Tests.Designer
             return new DragEventArgs(data, 0, bounds.X + 5, bounds.Y + 1, DragDropEffects.Copy, DragDropEffects.None);
         }
 
-        private static void Raise(Control control, string method, object args)
+        internal static void Raise(Control control, string method, object args)
         {
             typeof(DataGridView).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new[] { args });
         }

@@ -184,7 +184,7 @@ namespace PrireTro.Tests.Designer
             }
         }
 
-        private static T Field<T>(QswStatement window, string name)
+        internal static T Field<T>(QswStatement window, string name)
         {
             return (T)typeof(QswStatement).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
         }
