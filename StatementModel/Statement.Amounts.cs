@@ -157,16 +157,35 @@ namespace StatementModel
 
         /// <summary>
         /// Gives the cell at <paramref name="columnIndex"/>, <paramref name="rowIndex"/> the formula
-        /// <paramref name="text"/> (one that <see cref="ChangesAllFormulas"/> accepts). It keeps
-        /// referring to the same cells when rows or columns move, until a reference is removed.
+        /// <paramref name="text"/> (one that <see cref="ChangesAllFormulas"/> accepts). A formula other
+        /// than the cell's own keeps referring to the same cells when rows or columns move, until a
+        /// reference is removed.
         /// </summary>
         public void UpdateFromFormula(string text, int columnIndex, int rowIndex)
         {
             Formula formula = ParseFormula(text);
             if (formula != null)
             {
-                _customFormulas[Rows[rowIndex].Cells[columnIndex]] = formula;
+                SetCustomFormula(rowIndex, columnIndex, formula);
                 RefreshCells(true);
+            }
+        }
+
+        /// <summary>
+        /// Keeps <paramref name="formula"/> as the user's formula of the cell, unless it is the one
+        /// the statement itself gives the cell: then the cell follows the statement's own again.
+        /// </summary>
+        private void SetCustomFormula(int rowIndex, int columnIndex, Formula formula)
+        {
+            Cell cell = Rows[rowIndex].Cells[columnIndex];
+            Formula own = GetDefaultFormula(rowIndex, columnIndex);
+            if (own != null && RenderFormula(own) == RenderFormula(formula))
+            {
+                _customFormulas.Remove(cell);
+            }
+            else
+            {
+                _customFormulas[cell] = formula;
             }
         }
 

@@ -305,7 +305,8 @@ namespace StatementModel
         /// Changes the type of the column at <paramref name="index"/>, giving the cells that have the
         /// old type's styles the new type's styles (a style chosen for a cell stays) and a header
         /// format that is the old type's default the new type's; a new description column shows the
-        /// account rows' descriptions where its cells held nothing or only what the model wrote.
+        /// account rows' descriptions where its cells held nothing or only what the model wrote, and
+        /// a column that stops being one gives them back and shows its cells' stored texts.
         /// <paramref name="refresh"/> rebuilds the formulas and amounts.
         /// </summary>
         public void UpdateColumnType(ColumnType columnType, int index, bool refresh)
@@ -323,6 +324,11 @@ namespace StatementModel
                 if (cell.StyleName == DefaultStyleName(row.RowType, oldType))
                 {
                     cell.StyleName = DefaultStyleName(row.RowType, columnType);
+                }
+                if (oldType == ColumnType.Description && columnType != ColumnType.Description)
+                {
+                    cell.Text = row is AccountRow && cell.Text == row.Description ? string.Empty : cell.Text;
+                    cell.DesignText = cell.Text;
                 }
                 string written;
                 if (columnType == ColumnType.Description && row is AccountRow
@@ -521,7 +527,8 @@ namespace StatementModel
         }
 
         /// <summary>
-        /// Ends the generation: names the unnamed rows and columns and computes the amounts and formulas.
+        /// Ends the generation: names the unnamed rows and columns, keeps each saved formula other than
+        /// the one the statement gives its cell as the user's, and computes the amounts and formulas.
         /// </summary>
         internal void CompleteGeneration()
         {
@@ -536,6 +543,17 @@ namespace StatementModel
                 column.Name = NewColumnName();
             }
             _hasDescriptionColumn = Columns.GetDescriptionColumnIndex() > -1;
+            for (int rowIndex = 0; rowIndex < Rows.Count; rowIndex++)
+            {
+                for (int columnIndex = 0; columnIndex < Columns.Count && columnIndex < Rows[rowIndex].Cells.Count; columnIndex++)
+                {
+                    Formula formula = ParseFormula(Rows[rowIndex].Cells[columnIndex].Formula);
+                    if (formula != null)
+                    {
+                        SetCustomFormula(rowIndex, columnIndex, formula);
+                    }
+                }
+            }
             RefreshFormulas();
         }
 

@@ -149,6 +149,11 @@ namespace PrireTro.StatementDesigner
         /// <returns>the new inserted(or cloned) column instance.</returns>
         private Column InsertColumnType(ColumnUIType columnType, int columnIndex)
         {
+            // With no column to insert before (no column selected), nothing is inserted.
+            if (columnIndex < 0)
+            {
+                return null;
+            }
             StatementModel.ColumnType templateType = ConvertToModelColumnType(columnType);
             ColumnCollection newColumns = this._displayedStatement.InsertColumns(templateType, columnIndex, 1, true);
             RefreshTable(false);

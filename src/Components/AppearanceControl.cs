@@ -413,8 +413,10 @@ namespace PrireTro.StatementDesigner.Components
 				if (undoCommand != null)
 				{
 					undoCommand.Execute();
-					// The toolbar shows the selected style as it now is, as a click on its cell does.
-					UpdateStyleControls(_cellStyles[_selectedStyleName].IswStyle, IndentFormattingToolStripButton.Enabled);
+					// The toolbar shows the selected style as it now is, as a click on its cell does,
+					// while that style is in the style set shown.
+					if (_cellStyles.ContainsKey(_selectedStyleName))
+						UpdateStyleControls(_cellStyles[_selectedStyleName].IswStyle, IndentFormattingToolStripButton.Enabled);
 				}
 			}
 		}

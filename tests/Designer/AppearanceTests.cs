@@ -154,6 +154,10 @@ namespace PrireTro.Tests.Designer
         [Fact]
         public void TheToolbarActsOnAStyleChosenInTheListThatHasNoPreviewCell()
         {
+            Stylesheet withoutFooter2 = Stylesheet.Load(_shippedPath);
+            withoutFooter2.Styles.RemoveAll(s => s.Name == "Footer2");
+            Directory.CreateDirectory(FilePath.MyStylesheets);
+            withoutFooter2.Save(Path.Combine(FilePath.MyStylesheets, "NoFooter2.qss"));
             using (Form form = Open())
             {
                 var toolBox = (AppearanceToolBox)form.Controls.Find("StyleToolBox", true)[0];
@@ -163,6 +167,13 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal(new object[] { footer2.Name, footer2.Size.ToString(), footer2.Bold }, ToolState(form));
                 Item(form, "BoldFormattingToolStripButton").PerformClick();
                 Assert.True(toolBox.CellStyles["Footer2"].IswStyle.Font.Bold);
+
+                // In a set without the chosen style, Undo leaves the toolbar as it is.
+                ((ToolStripMenuItem)Item(form, "SwitchStyleSetToolStripMenuItem")).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "NoFooter2").PerformClick();
+                Item(form, "BoldFormattingToolStripButton").PerformClick();
+                object[] state = ToolState(form);
+                Item(form, "UndoFormattingToolStripButton").PerformClick();
+                Assert.Equal(state, ToolState(form));
             }
         }
 

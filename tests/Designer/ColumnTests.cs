@@ -56,6 +56,14 @@ namespace PrireTro.Tests.Designer
                 RowTests.Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, rowHeader.X + 5, rowHeader.Y + 5, 0));
                 TemplateViewTests.Field<ToolStripMenuItem>(window, "VarianceToolStripMenuItem1").PerformClick();
                 Assert.Equal(ColumnType.Variance, Types(window)[2]);
+
+                // With no column selected, Insert Column inserts nothing and pushes nothing.
+                grid.ClearSelection();
+                RowTests.Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, rowHeader.X + 5, rowHeader.Y + 5, 0));
+                TemplateViewTests.Field<ToolStripMenuItem>(window, "BlankToolStripMenuItem1").PerformClick();
+                Assert.Equal(4, grid.Columns.Count);
+                window.Undo();
+                Assert.Equal(ColumnType.Budget, Types(window)[2]);
             }
         }
 
@@ -162,6 +170,12 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal("=SUM(B3:B4)", statement.Rows[4].Cells[1].Text);
                 Assert.Equal("=SUM(B7:B8)", statement.Rows[8].Cells[1].Text);
                 Assert.Equal("1,000.00", grid.Rows[9].Cells[1].Value);
+                // The undone total has its own formula again, which takes in a row inserted below it.
+                window.EnableInteractions(true, true);
+                grid.ClearSelection();
+                grid.Rows[4].Selected = true;
+                window.InsertRowType(PrireTro.StatementDesigner.RowType.Account);
+                Assert.Equal("=B3+B4-B5", statement.Rows[5].Cells[1].Text);
 
                 // A user's formula that no default formula stands behind for a while comes back with the undo.
                 SelectColumns(window, 3);
@@ -199,6 +213,11 @@ namespace PrireTro.Tests.Designer
                 SelectColumns(window, 0);
                 window.InsertColumnType(ColumnUIType.Description);
                 Assert.Equal("Sales", grid.Rows[2].Cells[0].Value);
+                SelectColumns(window, 0);
+                window.UpdateColumnType(ColumnUIType.Blank);
+                Assert.Equal(new object[] { "", "" }, new[] { grid.Rows[1].Cells[0].Value, grid.Rows[2].Cells[0].Value });
+                window.Undo();
+                Assert.Equal(new object[] { "Enter a caption", "Sales" }, new[] { grid.Rows[1].Cells[0].Value, grid.Rows[2].Cells[0].Value });
             }
         }
 

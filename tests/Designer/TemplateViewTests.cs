@@ -33,11 +33,20 @@ namespace PrireTro.Tests.Designer
             {
                 string folder = Path.Combine(DesignerHarness.Folder, "saved");
                 Directory.CreateDirectory(folder);
+                ColumnTests.Edit(DesignerHarness.Grid(window), 9, 1, "=B5-B7");
                 Assert.True(window.SaveTemplate(folder, false));
                 Template saved = Template.Load(Path.Combine(folder, "Small.qst"), StatementTypes.IncomeStatement);
                 Assert.Equal(window.DisplayedStatement.Rows.Select(r => r.RowType + string.Join(",", r.AccountNames)),
                     saved.Rows.Select(r => r.RowType + string.Join(",", r.AccountNames)));
                 Assert.Equal(new[] { "Sales", "Service" }, saved.Rows[2].AccountNames.Concat(saved.Rows[3].AccountNames));
+
+                // Opened again, the saved user formula is the cell's; a saved own formula stays its own.
+                using (QswStatement reopened = DesignerHarness.Open(false, Path.Combine(folder, "Small.qst")))
+                {
+                    Assert.Equal("1,200.00", DesignerHarness.Grid(reopened).Rows[9].Cells[1].Value);
+                    reopened.DisplayedStatement.InsertRow(StatementModel.RowType.Account, 4);
+                    Assert.Equal("=B3+B4-B5", reopened.DisplayedStatement.Rows[5].Cells[1].Text);
+                }
 
                 window.TemplateName = "Reuse " + Guid.NewGuid().ToString("N");
                 Assert.True(window.SaveTemplate(null, true));
