@@ -533,10 +533,12 @@ namespace StatementModel
 
         /// <summary>
         /// Reads a formula of the shapes the statement writes, its references bound to the rows
-        /// and columns they name; null when the text is none of them or refers outside the statement.
+        /// (of <paramref name="rows"/>, else of the statement) and columns they name; null when the
+        /// text is none of them or refers outside the statement.
         /// </summary>
-        private Formula ParseFormula(string text)
+        private Formula ParseFormula(string text, IList<Row> rows = null)
         {
+            rows = rows ?? Rows;
             string formulaText = Regex.Replace(text ?? string.Empty, @"\s", string.Empty).ToUpperInvariant();
             Formula formula = new Formula { Type = FormulaType.Total };
             Match percent = _percentPattern.Match(formulaText);
@@ -544,7 +546,7 @@ namespace StatementModel
             if (percent.Success)
             {
                 formula.Type = FormulaType.Percent;
-                formula.Denominator = ParseReference(percent.Groups[2].Value, percent.Groups[3].Value);
+                formula.Denominator = ParseReference(percent.Groups[2].Value, percent.Groups[3].Value, rows);
                 terms = percent.Groups[1].Value;
                 bool grouped = terms.StartsWith("(") && terms.EndsWith(")");
                 if (grouped)
@@ -567,10 +569,10 @@ namespace StatementModel
                     return null;
                 }
                 Term term = match.Groups[6].Success
-                    ? new Term(ParseReference(match.Groups[6].Value, match.Groups[7].Value), sign == "-")
-                    : new Term(ParseReference(match.Groups[2].Value, match.Groups[3].Value), sign == "-")
+                    ? new Term(ParseReference(match.Groups[6].Value, match.Groups[7].Value, rows), sign == "-")
+                    : new Term(ParseReference(match.Groups[2].Value, match.Groups[3].Value, rows), sign == "-")
                     {
-                        To = ParseReference(match.Groups[4].Value, match.Groups[5].Value)
+                        To = ParseReference(match.Groups[4].Value, match.Groups[5].Value, rows)
                     };
                 if (term.From == null || (!match.Groups[6].Success && term.To == null))
                 {
@@ -592,16 +594,16 @@ namespace StatementModel
             return formula;
         }
 
-        private CellRef ParseReference(string letters, string digits)
+        private CellRef ParseReference(string letters, string digits, IList<Row> rows)
         {
             int column = letters.Aggregate(0, (n, letter) => n * 26 + letter - 'A' + 1) - 1;
             int row;
             if (!int.TryParse(digits, NumberStyles.None, CultureInfo.InvariantCulture, out row)
-                || row < 1 || row > Rows.Count || column < 0 || column >= Columns.Count)
+                || row < 1 || row > rows.Count || column < 0 || column >= Columns.Count)
             {
                 return null;
             }
-            return new CellRef(Rows[row - 1], Columns[column]);
+            return new CellRef(rows[row - 1], Columns[column]);
         }
 
         /// <summary>

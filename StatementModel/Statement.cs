@@ -529,9 +529,12 @@ namespace StatementModel
         /// <summary>
         /// Ends the generation: names the unnamed rows and columns, keeps each saved formula other than
         /// the one the statement gives its cell as the user's, and computes the amounts and formulas.
+        /// Saved formulas refer to the rows as saved, without the <paramref name="addedRows"/> of
+        /// accounts the template did not know; an added row takes the statement's own formulas.
         /// </summary>
-        internal void CompleteGeneration()
+        internal void CompleteGeneration(ICollection<Row> addedRows)
         {
+            List<Row> savedRows = Rows.Where(row => !addedRows.Contains(row)).ToList();
             _rowCounter = Rows.Select(row => NameNumber(row.Name)).DefaultIfEmpty().Max();
             _columnCounter = Columns.Select(column => NameNumber(column.Name)).DefaultIfEmpty().Max();
             foreach (Row row in Rows.Where(row => string.IsNullOrEmpty(row.Name)))
@@ -543,14 +546,14 @@ namespace StatementModel
                 column.Name = NewColumnName();
             }
             _hasDescriptionColumn = Columns.GetDescriptionColumnIndex() > -1;
-            for (int rowIndex = 0; rowIndex < Rows.Count; rowIndex++)
+            foreach (Row row in savedRows)
             {
-                for (int columnIndex = 0; columnIndex < Columns.Count && columnIndex < Rows[rowIndex].Cells.Count; columnIndex++)
+                for (int columnIndex = 0; columnIndex < Columns.Count && columnIndex < row.Cells.Count; columnIndex++)
                 {
-                    Formula formula = ParseFormula(Rows[rowIndex].Cells[columnIndex].Formula);
+                    Formula formula = ParseFormula(row.Cells[columnIndex].Formula, savedRows);
                     if (formula != null)
                     {
-                        SetCustomFormula(rowIndex, columnIndex, formula);
+                        SetCustomFormula(Rows.IndexOf(row), columnIndex, formula);
                     }
                 }
             }

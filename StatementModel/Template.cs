@@ -96,6 +96,7 @@ namespace StatementModel
                 statement.Columns.Add(column.Clone());
             }
 
+            List<Row> addedRows = new List<Row>();
             HashSet<string> placed = new HashSet<string>(Rows.SelectMany(row => row.AccountNames).Where(accounts.Contains));
             foreach (Row templateRow in Rows)
             {
@@ -119,10 +120,11 @@ namespace StatementModel
                     expandedRow.Name = null;
                     expandedRow.AccountNames = new Collection<string> { account.FullName };
                     statement.AddGeneratedRow(expandedRow, true);
+                    addedRows.Add(expandedRow);
                 }
             }
 
-            statement.CompleteGeneration();
+            statement.CompleteGeneration(addedRows);
             return statement;
         }
     }

@@ -155,6 +155,11 @@ namespace PrireTro.StatementDesigner
 
         private void UpdateColumnType(ColumnUIType columnType, Int32 columnIndex)
         {
+            // With no column to change (no column selected), nothing is changed.
+            if (columnIndex < 0)
+            {
+                return;
+            }
             // The original type, header format and cells are read before the change so the undo
             // command can put them back.
             Column column = _displayedStatement.Columns[columnIndex];

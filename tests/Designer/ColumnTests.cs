@@ -57,11 +57,13 @@ namespace PrireTro.Tests.Designer
                 TemplateViewTests.Field<ToolStripMenuItem>(window, "VarianceToolStripMenuItem1").PerformClick();
                 Assert.Equal(ColumnType.Variance, Types(window)[2]);
 
-                // With no column selected, Insert Column inserts nothing and pushes nothing.
+                // With no column selected, Insert Column and Change Column Type do nothing and push nothing.
                 grid.ClearSelection();
                 RowTests.Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, rowHeader.X + 5, rowHeader.Y + 5, 0));
                 TemplateViewTests.Field<ToolStripMenuItem>(window, "BlankToolStripMenuItem1").PerformClick();
+                TemplateViewTests.Field<ToolStripMenuItem>(window, "BlankToolStripMenuItem2").PerformClick();
                 Assert.Equal(4, grid.Columns.Count);
+                Assert.Equal(ColumnType.Variance, Types(window)[2]);
                 window.Undo();
                 Assert.Equal(ColumnType.Budget, Types(window)[2]);
             }

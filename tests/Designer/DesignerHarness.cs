@@ -55,10 +55,10 @@ namespace PrireTro.Tests.Designer
 
         /// <summary>
         /// The designer window made by the program's own <c>CreateDesigner</c> on the test
-        /// template (or the given location), with the default stylesheet, shown so that its Load
-        /// runs.
+        /// template (or the given location) and the company with <paramref name="newAccounts"/>
+        /// added, with the default stylesheet, shown so that its Load runs.
         /// </summary>
-        public static QswStatement Open(bool isStatementMode = false, string templateLocation = null)
+        public static QswStatement Open(bool isStatementMode = false, string templateLocation = null, params Account[] newAccounts)
         {
             Directory.CreateDirectory(Folder);
             string companyPath = Path.Combine(Folder, "company.xml");
@@ -68,6 +68,7 @@ namespace PrireTro.Tests.Designer
 
             AccountCollection accounts;
             StatementBook book = CompanyFile.Load(companyPath, out accounts);
+            Array.ForEach(newAccounts, accounts.Add);
             book.ApplyStylesheet(Stylesheet.Load(Path.Combine(FilePath.DefaultStyleSheetFolder, PreferenceInfo.DefaultStylesheetFileName)));
             QswStatement window = Program.CreateDesigner(book, accounts, templateLocation ?? templatePath, isStatementMode);
             window.Show();

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using PrireTro.StatementDesigner;
 using Quatalor.Common;
+using Quatalor.Common.QBAccess;
 using StatementModel;
 using Xunit;
 using RowType = PrireTro.StatementDesigner.RowType;
@@ -46,6 +47,13 @@ namespace PrireTro.Tests.Designer
                     Assert.Equal("1,200.00", DesignerHarness.Grid(reopened).Rows[9].Cells[1].Value);
                     reopened.DisplayedStatement.InsertRow(StatementModel.RowType.Account, 4);
                     Assert.Equal("=B3+B4-B5", reopened.DisplayedStatement.Rows[5].Cells[1].Text);
+                }
+
+                // Opened for a company with a new expense account (row 7), the saved rows keep their formulas.
+                using (QswStatement reopened = DesignerHarness.Open(false, Path.Combine(folder, "Small.qst"), new Account("Utilities", "6200", "Expense", 100, 50)))
+                {
+                    Assert.Equal(new[] { "=SUM(B7:B9)", "=B5-B7", "=C5-C10" }, new[] { reopened.DisplayedStatement.Rows[9].Cells[1].Text,
+                        reopened.DisplayedStatement.Rows[10].Cells[1].Text, reopened.DisplayedStatement.Rows[10].Cells[2].Text });
                 }
 
                 window.TemplateName = "Reuse " + Guid.NewGuid().ToString("N");
