@@ -173,6 +173,8 @@ namespace PrireTro.StatementDesigner
         /// <param name="rowIndex">the index of the row.</param>
         private void InsertRow(StatementModel.Row row, int rowIndex)
         {
+            // A handler left by an editor cancelled without a change is detached: this is no edit.
+            _statementTable.RowChanged -= StatementTable_RowChanged;
             DataRow newRow = _statementTable.NewRow();
             newRow.ItemArray = row.ConvertCellTextsToArray();
             // Inserted in step with the model row at the same index, so grid rows and statement
@@ -484,6 +486,8 @@ namespace PrireTro.StatementDesigner
             List<int> removedIndexes = new List<int>();
             int removeOffset = 0;
             int removeAdjust = 0;
+            // A handler left by an editor cancelled without a change is detached: this is no edit.
+            _statementTable.RowChanged -= StatementTable_RowChanged;
             foreach (ItemDragInfo dragInfo in rows)
             {
                 DataRow newRow = _statementTable.NewRow();
@@ -636,6 +640,8 @@ namespace PrireTro.StatementDesigner
         {
             // Undo goes in reverse order of MoveRows. The row instances are the rows MoveRows
             // moved, so IndexOf finds them by reference, and they go back as themselves.
+            // A handler left by an editor cancelled without a change is detached: this is no edit.
+            _statementTable.RowChanged -= StatementTable_RowChanged;
             for (int i = originalRows.Count - 1; i >= 0; i--)
             {
                 StatementModel.Row row = originalRows[i];

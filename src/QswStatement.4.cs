@@ -28,6 +28,8 @@ namespace PrireTro.StatementDesigner
                 // Each row goes back in at its stored index, both in the table and in the
                 // statement model. The two collections must stay in step, and restoreIndexes must
                 // have at least as many entries as restoreRows.
+                // A handler left by an editor cancelled without a change is detached: this is no edit.
+                _statementTable.RowChanged -= StatementTable_RowChanged;
                 for (int ndx = 0; ndx < restoreRows.Count; ndx++)
                 {
                     Row restorRow = restoreRows[ndx];
@@ -103,6 +105,8 @@ namespace PrireTro.StatementDesigner
 				Int32 rowIndex;
 				DataRow tableRow;
 
+				// A handler left by an editor cancelled without a change is detached: this is no edit.
+				_statementTable.RowChanged -= StatementTable_RowChanged;
 				foreach (Row row in columnHeaderRows)
 				{
 					rowIndex = _displayedStatement.Rows.IndexOf(row);
@@ -137,6 +141,8 @@ namespace PrireTro.StatementDesigner
 				Int32 rowIndex;
 				DataRow tableRow;
 
+				// A handler left by an editor cancelled without a change is detached: this is no edit.
+				_statementTable.RowChanged -= StatementTable_RowChanged;
 				foreach (Row row in columnHeaderRows)
 				{
 					rowIndex = _displayedStatement.Rows.IndexOf(row);
@@ -540,6 +546,9 @@ namespace PrireTro.StatementDesigner
 
 			Boolean hasMatchingAccountName = false;
 
+			// the row itself keeps its index, and each split out account adds the next one...
+			rowIndicies.Add(nextSplitRowIndex);
+
 			// 6/23/11 - we need to make sure we add the account in the same order as the split out rows
 			for(Int32 ndx = row.AccountNames.Count - 1; ndx >= 0; ndx--)
 			{
@@ -548,8 +557,6 @@ namespace PrireTro.StatementDesigner
 				// the following StringComparison is kind of overkill but better safe then sorry
 				// of course we have to account for the accounts that are no longer valid or
 				// don't exist...
-				rowIndicies.Add(nextSplitRowIndex);
-
 				if (String.Compare(account, description, StringComparison.CurrentCultureIgnoreCase) != 0)
 				{
 					if (_displayedStatement.Accounts.Contains(account) && splitOutAccounts.Contains(account) == false)
@@ -559,23 +566,24 @@ namespace PrireTro.StatementDesigner
 						// since we're not replacing the row (which removes the index and adds it
 						// at the end...) we need to increase the next split index...
 						nextSplitRowIndex++;
+						rowIndicies.Add(nextSplitRowIndex);
 					}
 				}
 				else
 				{
 					hasMatchingAccountName = true;
-					// the row keeps this account, and its index is in the list too...
-					nextSplitRowIndex++;
 				}
 			}
 
-			// 12/15/10 - we also need to remove if the normal description doesn't match
-			if (hasMatchingAccountName == false)
+			// 12/15/10 - we also need to remove if the normal description doesn't match,
+			// and the row keeps that account, so it has no index of its own
+			if (hasMatchingAccountName == false && splitOutAccounts.Remove(row.AccountNames[0]))
 			{
-				splitOutAccounts.Remove(row.AccountNames[0]);
+				rowIndicies.RemoveAt(rowIndicies.Count - 1);
 			}
 
-			return rowIndicies.ToArray();
+			// with no account split out there is nothing to combine again...
+			return rowIndicies.Count > 1 ? rowIndicies.ToArray() : new Int32[0];
 		}
 
         private AccountCollection CollectSeparateAccounts(Row row)
@@ -650,10 +658,11 @@ namespace PrireTro.StatementDesigner
 					// The marker is a full-height strip as wide as the system drag size.
 					Rectangle highlightRectangle = new Rectangle(highlightX, 0, SystemInformation.DragSize.Width, StatementGridView.Height);
 
-					SolidBrush highlightBrush = new SolidBrush(_rowDragHighlight);
-
-					Graphics graphics = StatementGridView.CreateGraphics();
-					graphics.FillRectangle(highlightBrush, highlightRectangle);
+					using (SolidBrush highlightBrush = new SolidBrush(_rowDragHighlight))
+					using (Graphics graphics = StatementGridView.CreateGraphics())
+					{
+						graphics.FillRectangle(highlightBrush, highlightRectangle);
+					}
 
 					_previousColumnIndex = info.ColumnIndex;
 				}

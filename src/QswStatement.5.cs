@@ -775,6 +775,9 @@ namespace PrireTro.StatementDesigner
 
     private void StatementGridView_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
     {
+      // A handler left by an editor cancelled without a change is detached, so writing the raw text
+      // is no edit and the editor that opens next attaches it once.
+      _statementTable.RowChanged -= StatementTable_RowChanged;
       if (e.RowIndex > -1 && e.RowIndex < DisplayedStatement.Rows.Count &&
           e.ColumnIndex > -1 && e.ColumnIndex < DisplayedStatement.Columns.Count)
       {

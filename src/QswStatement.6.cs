@@ -151,8 +151,9 @@ namespace PrireTro.StatementDesigner
                     SelectOnlyOneRow(dataGridViewRow);
                     if (!dataGridViewRow.Displayed)
                     {
-                        // This scrolls so the dropped row shows up with several rows above it.
-                        StatementGridView.FirstDisplayedScrollingRowIndex = overRowIndex - 7;
+                        // This scrolls so the dropped row shows up with several rows above it, as
+                        // many as there are.
+                        StatementGridView.FirstDisplayedScrollingRowIndex = Math.Max(0, overRowIndex - 7);
                     }
                 }
             }
@@ -294,7 +295,8 @@ namespace PrireTro.StatementDesigner
             _dragAccounts = _dragRows = _dragRowTypes = _dragColumns = _dragColumnTypes = false;
 			// The row-changed handler is attached when an editor opens. StatementTable_RowChanged
 			// detaches itself on its first call, so one edit yields one undo entry and one
-			// refresh.
+			// refresh; an editor cancelled without a change leaves it attached until the next
+			// edit begins (StatementGridView_CellBeginEdit).
 			_statementTable.RowChanged += StatementTable_RowChanged;
         }
 
@@ -595,7 +597,7 @@ namespace PrireTro.StatementDesigner
 						}
 						// Replace the text in the grid and the table
 						StatementGridView.Rows[rowIndex].Cells[cellIdx].Value = cell.DesignText;
-						e.Row.ItemArray[cellIdx] = cell.DesignText;
+						e.Row[cellIdx] = cell.DesignText;
 					}
 				}
 				else if (!string.Equals(text, cell.Text, StringComparison.CurrentCulture))

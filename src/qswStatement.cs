@@ -514,7 +514,7 @@ namespace PrireTro.StatementDesigner
                 StatementPanel.AutoScroll = true;
 
                 // The context menus are cleared so that editing commands are not offered while
-                // previewing.
+                // previewing; leaving preview gives them back.
                 StatementGridView.ContextMenuStrip = StatementPanel.ContextMenuStrip = null;
             }
             else
@@ -528,15 +528,20 @@ namespace PrireTro.StatementDesigner
                     // The height stretches the grid from its restored top down to the bottom edge
                     // of the panel.
                     StatementGridView.Size = new Size(StatementGridView.Size.Width,
-                                                        StatementPanel.Location.Y - StatementGridView.Location.Y + StatementPanel.Height);
+                                                        StatementPanel.Height - StatementGridView.Location.Y);
 
                     StatementPanel.Controls.Remove(_headerPanel);
                     StatementPanel.Controls.Remove(_footerPanel);
+                    _headerPanel.Dispose();
+                    _footerPanel.Dispose();
 
                     StatementPanel.Controls.Add(HeaderControl);
                     StatementPanel.Controls.Add(FooterControl);
                     StatementGridView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
                     StatementPanel.AutoScroll = false;
+                    // The context menus of the selection mode are offered again.
+                    StatementGridView.ContextMenuStrip = StatementPanel.ContextMenuStrip =
+                        StatementGridView.SelectionMode == DataGridViewSelectionMode.FullRowSelect ? QswRowContextMenuStrip : QswColumnContextMenuStrip;
                 }
             }
         }

@@ -230,8 +230,7 @@ namespace PrireTro.StatementDesigner.Components
 
 		public override bool ApplySettings()
 		{
-			// Errors from saving are logged and not rethrown; the method returns true in both
-			// cases.
+			// Errors from saving are logged and not rethrown; the method then returns false.
 			bool saved = true;			
 			try
 			{
@@ -240,6 +239,7 @@ namespace PrireTro.StatementDesigner.Components
 			catch(Exception ex)
 			{
 				QuatalorLogger.LogException(ex);
+				saved = false;
 			}
 
 			return saved;
@@ -929,15 +929,15 @@ namespace PrireTro.StatementDesigner.Components
 				OutdentFormattingToolStripButton.Enabled =
 				IndentFormattingToolStripButton.Enabled = allowIndent;
 
-				//update controls
+				//update controls; a font that is not installed leaves the font box without a selection
 				string selectedFontSize = selectedStyle.Font.Size.ToString();
-				if (!FontFormattingToolStripComboBox.SelectedItem.Equals(selectedStyle.Font.Name))
+				if (!Equals(FontFormattingToolStripComboBox.SelectedItem, selectedStyle.Font.Name))
 				{
 					FontFormattingToolStripComboBox.SelectedIndexChanged -= FontFormattingToolStripComboBox_SelectedIndexChanged;
 					FontFormattingToolStripComboBox.SelectedItem = selectedStyle.Font.Name;
 					FontFormattingToolStripComboBox.SelectedIndexChanged += FontFormattingToolStripComboBox_SelectedIndexChanged;
 				}
-				if (!FontSizeFormattingToolStripComboBox.SelectedItem.Equals(selectedFontSize))
+				if (!Equals(FontSizeFormattingToolStripComboBox.SelectedItem, selectedFontSize))
 				{
 					FontSizeFormattingToolStripComboBox.SelectedIndexChanged -= FontSizeFormattingToolStripComboBox_SelectedIndexChanged;
 					FontSizeFormattingToolStripComboBox.SelectedItem = selectedFontSize;

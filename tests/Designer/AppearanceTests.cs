@@ -40,6 +40,15 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal("Header1", styleList.SelectedItem);
                 Assert.Equal(new object[] { "DejaVu Serif", "14", true }, ToolState(form));
             }
+
+            // A style in a font that is not installed is selected, and so is the next one.
+            using (Form form = Open(sheet => sheet.Styles.Find(s => s.Name == "Amounts").Font.Name = "Missing Sans"))
+            {
+                DataGridView body = Grid(form, "BodyGridView");
+                Select(body, 1, 11);
+                Select(body, 0, 11);
+                Assert.Equal("DejaVu Serif", Combo(form, "FontFormattingToolStripComboBox").SelectedItem);
+            }
         }
 
         [Fact]
@@ -196,11 +205,12 @@ namespace PrireTro.Tests.Designer
             }
         }
 
-        private Form Open()
+        private Form Open(Action<Stylesheet> change = null)
         {
             Stylesheet sheet = Stylesheet.Load(_shippedPath);
             sheet.Name = "Serif";
             sheet.Styles.ForEach(s => s.Font.Name = "DejaVu Serif");
+            change?.Invoke(sheet);
             sheet.Save(_sheetPath);
             Preferences.WriteString(Preferences.VersionSection, PreferenceInfo.DefaultStylesheetFileNameKey, _sheetPath);
             Form form = Program.CreateAppearanceForm(_book);

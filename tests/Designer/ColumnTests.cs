@@ -153,6 +153,8 @@ namespace PrireTro.Tests.Designer
             {
                 DataGridView grid = DesignerHarness.Grid(window);
                 Statement statement = window.DisplayedStatement;
+                // An editor closed with Escape first leaves the edit one undo entry.
+                Escape(grid, 1, 0);
                 Edit(grid, 1, 0, "Revenue");
                 Assert.Equal("Revenue", statement.Rows[1].Cells[0].Text);
 
@@ -296,6 +298,16 @@ namespace PrireTro.Tests.Designer
             grid.CancelEdit();
             grid.EndEdit();
             grid.Rows[row].Cells[column].Value = text;
+        }
+
+        /// <summary>
+        /// Opens the cell's editor and closes it with Escape, without a change.
+        /// </summary>
+        internal static void Escape(DataGridView grid, int row, int column)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[column];
+            grid.BeginEdit(true);
+            RowTests.Raise(grid, "ProcessDialogKey", Keys.Escape);
         }
 
         private static ColumnType[] Types(QswStatement window)

@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -63,6 +65,8 @@ namespace PrireTro.Tests.Designer
         {
             using (QswStatement window = DesignerHarness.Open())
             {
+                // An editor closed with Escape first takes no part in the move.
+                ColumnTests.Escape(DesignerHarness.Grid(window), 2, 0);
                 DataGridView grid = Select(window, 2);
                 window.MoveRow(false);
                 Assert.Equal(new[] { "Service", "Sales" }, Descriptions(window, grid).Skip(2).Take(2));
@@ -94,6 +98,15 @@ namespace PrireTro.Tests.Designer
                 Assert.Equal("=B4-B9", window.DisplayedStatement.Rows[9].Cells[1].Text);
                 window.Undo();
                 Assert.Equal("=B3-B9", window.DisplayedStatement.Rows[9].Cells[1].Text);
+
+                // Two rows dragged down from above a view scrolled past them: the view shows the top.
+                window.ClientSize = new Size(window.ClientSize.Width, 70);
+                grid.FirstDisplayedScrollingRowIndex = 8;
+                DataObject data = new DataObject(new[] { 1, 2 }.Select(i => new ItemDragInfo((DataRowView)grid.Rows[i].DataBoundItem, i)).ToArray());
+                Raise(grid, "OnDragEnter", At(grid, data, 8));
+                Raise(grid, "OnDragDrop", At(grid, data, 8));
+                Assert.Equal(new[] { "Income", "Sales" }, Descriptions(window, grid).Skip(6).Take(2));
+                Assert.Equal(0, grid.FirstDisplayedScrollingRowIndex);
             }
         }
 
@@ -127,6 +140,20 @@ namespace PrireTro.Tests.Designer
                 window.Undo();
                 Assert.Equal(Loaded, Descriptions(window, grid));
                 Assert.Equal(new[] { "Service" }, window.DisplayedStatement.Rows[3].AccountNames);
+
+                // A row listing an account twice splits it out once; one whose other account is gone
+                // splits nothing and pushes nothing. One undo joins the first again, and no row below it.
+                var rows = window.DisplayedStatement.Rows;
+                rows[2].AccountNames = new Collection<string> { "Sales", "Service", "Sales" };
+                rows[6].AccountNames.Add("Gone");
+                Select(window, 2);
+                window.SeparateAccounts();
+                Assert.Equal(11, grid.Rows.Count);
+                Select(window, 7);
+                window.SeparateAccounts();
+                window.Undo();
+                Assert.Equal(Loaded, Descriptions(window, grid));
+                Assert.Equal(new[] { "Service" }, rows[3].AccountNames);
             }
         }
 

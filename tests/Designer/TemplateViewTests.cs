@@ -129,6 +129,7 @@ namespace PrireTro.Tests.Designer
                 Assert.True(grid.ColumnHeadersVisible && grid.RowHeadersVisible);
                 Assert.Same(grid.Parent, header.Parent);
                 Assert.Null(Field<Panel>(window, "_headerPanel").Parent);
+                Assert.Same(Field<ContextMenuStrip>(window, "QswRowContextMenuStrip"), grid.ContextMenuStrip);
             }
         }
 
