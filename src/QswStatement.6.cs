@@ -296,7 +296,7 @@ namespace PrireTro.StatementDesigner
 			// The row-changed handler is attached when an editor opens. StatementTable_RowChanged
 			// detaches itself on its first call, so one edit yields one undo entry and one
 			// refresh; an editor cancelled without a change leaves it attached until the next
-			// edit begins (StatementGridView_CellBeginEdit).
+			// edit begins (StatementGridView_CellBeginEdit) or the window writes the table itself.
 			_statementTable.RowChanged += StatementTable_RowChanged;
         }
 
