@@ -50,11 +50,11 @@ namespace PrireTro.StatementDesigner
         private Color _previousOverRowColor;
 
         // Backing delegates of the public events.
-        private EventHandler<SelectedColumnArgs> db;
-        private EventHandler<StyleChangeArgs> dc;
-        private EventHandler<SelectedRowArgs> dd;
-        private EventHandler<SelectionModeArgs> de;
-        private EventHandler<StyleChangeArgs> df;
+        private EventHandler<SelectedColumnArgs> _columnSelectionChanged;
+        private EventHandler<StyleChangeArgs> _iswStyleChanged;
+        private EventHandler<SelectedRowArgs> _rowSelectionChanged;
+        private EventHandler<SelectionModeArgs> _selectionModeChanged;
+        private EventHandler<StyleChangeArgs> _styleSelectionChanged;
 
         private readonly int _headerHeight = 80;
         private readonly int _footerHeight = 60;

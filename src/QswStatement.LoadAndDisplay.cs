@@ -385,9 +385,9 @@ namespace PrireTro.StatementDesigner
     private void OnColumnSelectionChanged(int columnCount, ColumnUIType columnType)
     {
       // Each of these On... helpers raises its event only when there is at least one subscriber.
-      if (db != null)
+      if (_columnSelectionChanged != null)
       {
-        db(this, new SelectedColumnArgs(columnCount, columnType));
+        _columnSelectionChanged(this, new SelectedColumnArgs(columnCount, columnType));
       }
     }
 
@@ -405,9 +405,9 @@ namespace PrireTro.StatementDesigner
     /// </param>
     private void OnRowSelectionChanged(int accountCount, int rowCount, RowType[] rowTypes)
     {
-      if (dd != null)
+      if (_rowSelectionChanged != null)
       {
-        dd(this, new SelectedRowArgs(accountCount, rowCount, rowTypes));
+        _rowSelectionChanged(this, new SelectedRowArgs(accountCount, rowCount, rowTypes));
       }
     }
 
@@ -419,9 +419,9 @@ namespace PrireTro.StatementDesigner
     /// </param>
     private void OnSelectionModeChanged(bool isFullRow)
     {
-      if (de != null)
+      if (_selectionModeChanged != null)
       {
-        de(this, new SelectionModeArgs(isFullRow));
+        _selectionModeChanged(this, new SelectionModeArgs(isFullRow));
       }
     }
 
@@ -433,9 +433,9 @@ namespace PrireTro.StatementDesigner
     /// </param>
     private void OnStyleChanged(Style changedStyle)
     {
-      if (dc != null)
+      if (_iswStyleChanged != null)
       {
-        dc(this, new StyleChangeArgs(changedStyle));
+        _iswStyleChanged(this, new StyleChangeArgs(changedStyle));
       }
     }
 
@@ -453,9 +453,9 @@ namespace PrireTro.StatementDesigner
     /// </param>
     private void OnStyleSelectionChanged(Style newStyle, bool allowIndent, bool allowDoubleUnderline)
     {
-      if (df != null)
+      if (_styleSelectionChanged != null)
       {
-        df(this, new StyleChangeArgs(newStyle, allowIndent, allowDoubleUnderline));
+        _styleSelectionChanged(this, new StyleChangeArgs(newStyle, allowIndent, allowDoubleUnderline));
       }
     }
 

@@ -614,14 +614,14 @@ namespace PrireTro.StatementDesigner
         /// </summary>
         public event EventHandler<SelectedColumnArgs> ColumnSelectionChanged
         {
-            add { db += value; }
-            remove { db -= value; }
+            add { _columnSelectionChanged += value; }
+            remove { _columnSelectionChanged -= value; }
         }
 
         public event EventHandler<StyleChangeArgs> IswStyleChanged
         {
-            add { dc += value; }
-            remove { dc -= value; }
+            add { _iswStyleChanged += value; }
+            remove { _iswStyleChanged -= value; }
         }
 
         /// <summary>
@@ -629,8 +629,8 @@ namespace PrireTro.StatementDesigner
         /// </summary>
         public event EventHandler<SelectedRowArgs> RowSelectionChanged
         {
-            add { dd += value; }
-            remove { dd -= value; }
+            add { _rowSelectionChanged += value; }
+            remove { _rowSelectionChanged -= value; }
         }
 
         /// <summary>
@@ -638,8 +638,8 @@ namespace PrireTro.StatementDesigner
         /// </summary>
         public event EventHandler<SelectionModeArgs> SelectionModeChanged
         {
-            add { de += value; }
-            remove { de -= value; }
+            add { _selectionModeChanged += value; }
+            remove { _selectionModeChanged -= value; }
         }
 
         /// <summary>
@@ -647,8 +647,8 @@ namespace PrireTro.StatementDesigner
         /// </summary>
         public event EventHandler<StyleChangeArgs> StyleSelectionChanged
         {
-            add { df += value; }
-            remove { df -= value; }
+            add { _styleSelectionChanged += value; }
+            remove { _styleSelectionChanged -= value; }
         }
 
         #endregion
