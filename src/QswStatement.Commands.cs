@@ -76,20 +76,20 @@ namespace PrireTro.StatementDesigner
             {
 
                 CellStyleInfo info = _cellStyles[styleName];
-                string cellName;
+                string newStyleName;
                 if (info.IswStyle.Font.UnderlineIswStyle == IswUnderlineStyle.iswUnderlineStyleDoubleAccounting)
-                    cellName = Statement.SwitchStyleToNoUnderline(styleName);
+                    newStyleName = Statement.SwitchStyleToNoUnderline(styleName);
                 else
-                    cellName = Statement.SwitchStyleToDoubleUnderline(styleName);
+                    newStyleName = Statement.SwitchStyleToDoubleUnderline(styleName);
 
 
                 int rowIndex = _currentRow;
                 // A named underline variant exists only when the switch returns a different name.
                 // In that case only the current row's style name is swapped, and undo swaps it
                 // back. Otherwise the shared style itself is toggled.
-                if (!string.Equals(cellName, styleName) && rowIndex > -1 && rowIndex < _displayedStatement.Rows.Count)
+                if (!string.Equals(newStyleName, styleName) && rowIndex > -1 && rowIndex < _displayedStatement.Rows.Count)
                 {
-                    if (ChangeStyleNameInRow(_displayedStatement.Rows[rowIndex], styleName, cellName))
+                    if (ChangeStyleNameInRow(_displayedStatement.Rows[rowIndex], styleName, newStyleName))
                     {
 
                         Command<QswStatement> command = new Command<QswStatement>(
@@ -99,7 +99,7 @@ namespace PrireTro.StatementDesigner
                                         // The row is looked up again by rowIndex when undo runs,
                                         // so undo acts on whatever row is at that index at that
                                         // time.
-                                        m.ChangeStyleNameInRow(_displayedStatement.Rows[rowIndex], cellName,
+                                        m.ChangeStyleNameInRow(_displayedStatement.Rows[rowIndex], newStyleName,
                                                                styleName);
                                     });
 
@@ -514,7 +514,7 @@ namespace PrireTro.StatementDesigner
             if (StatementGridView.SelectedColumns != null && StatementGridView.SelectedColumns.Count == 1)
             {
                 // Set only when the dialog returns OK, so Cancel leaves the formula row unchanged.
-                bool gotleterense = false;
+                bool dialogAccepted = false;
                 string headertext = StatementGridView.SelectedColumns[0].HeaderText;
                 int columnIndex = StatementGridView.SelectedColumns[0].Index;
 
@@ -540,10 +540,10 @@ namespace PrireTro.StatementDesigner
                         rowIndex =dialog.RowIndex;
                         // Converted back to 0-based. A dialog value of 0 gives -1.
                         rowIndex = rowIndex - 1;
-                        gotleterense = true;
+                        dialogAccepted = true;
                     }
                 }
-                if (gotleterense)
+                if (dialogAccepted)
                 {
                     _displayedStatement.ChangeColumnFormulaRow(columnIndex, rowIndex);
                     RefreshTable(false);
@@ -557,25 +557,25 @@ namespace PrireTro.StatementDesigner
             {
 
                 CellStyleInfo info = _cellStyles[styleName];
-                string cellName;
+                string newStyleName;
                 if (info.IswStyle.Font.UnderlineIswStyle == IswUnderlineStyle.iswUnderlineStyleAccounting)
-                    cellName = Statement.SwitchStyleToNoUnderline(styleName);
+                    newStyleName = Statement.SwitchStyleToNoUnderline(styleName);
                 else
-                    cellName = Statement.SwitchStyleToUnderline(styleName);
+                    newStyleName = Statement.SwitchStyleToUnderline(styleName);
 
 
                 int rowIndex = _currentRow;
                 // Same rule as DoubleUnderlineStyle, but for single accounting underline.
-                if (!string.Equals(cellName, styleName) && rowIndex > -1 && rowIndex < _displayedStatement.Rows.Count)
+                if (!string.Equals(newStyleName, styleName) && rowIndex > -1 && rowIndex < _displayedStatement.Rows.Count)
                 {
-                    if (ChangeStyleNameInRow(_displayedStatement.Rows[rowIndex], styleName, cellName))
+                    if (ChangeStyleNameInRow(_displayedStatement.Rows[rowIndex], styleName, newStyleName))
                     {
 
                         Command<QswStatement> command = new Command<QswStatement>(
                             this,
                             delegate(QswStatement m)
                                 {
-                                    m.ChangeStyleNameInRow(_displayedStatement.Rows[rowIndex], cellName,
+                                    m.ChangeStyleNameInRow(_displayedStatement.Rows[rowIndex], newStyleName,
                                                                      styleName);
                                 });
 

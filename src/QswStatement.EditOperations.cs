@@ -372,25 +372,25 @@ namespace PrireTro.StatementDesigner
             }
 
             List<RowRestoreInfo> rowInfo = new List<RowRestoreInfo>();
-            foreach (int item in rowToMovedAccounts.Keys)
+            foreach (int rowIndex in rowToMovedAccounts.Keys)
             {
-                if (item > -1)
+                if (rowIndex > -1)
                 {
                     // Accounts already in the target row need no restore entry, because the move
                     // leaves them there.
-                    if (item != currentIndex)
+                    if (rowIndex != currentIndex)
                     {
-                        StatementModel.Row row = this._displayedStatement.Rows[item];
+                        StatementModel.Row row = this._displayedStatement.Rows[rowIndex];
                         // completeRemoved becomes the entry's first argument. RestoreAccounts
                         // reads it through HasNoRow and then puts the row kept in the entry back
                         // instead of reusing the slot.
-                        bool completeRemoved = row.AccountNames.Count == rowToMovedAccounts[item].Count;
-                        rowInfo.Add(new RowRestoreInfo(completeRemoved, rowToMovedAccounts[item].ToArray(), item) { Row = row });
+                        bool completeRemoved = row.AccountNames.Count == rowToMovedAccounts[rowIndex].Count;
+                        rowInfo.Add(new RowRestoreInfo(completeRemoved, rowToMovedAccounts[rowIndex].ToArray(), rowIndex) { Row = row });
                     }
                 }
                 else
                 {
-                    rowInfo.Add(new RowRestoreInfo(true, rowToMovedAccounts[item].ToArray(), item));
+                    rowInfo.Add(new RowRestoreInfo(true, rowToMovedAccounts[rowIndex].ToArray(), rowIndex));
                 }
             }
 
@@ -653,8 +653,8 @@ namespace PrireTro.StatementDesigner
                     // the text shown is reinserted rather than rebuilt.
                     DataRow newRow = _statementTable.NewRow();
                     DataGridViewRow dgRow = StatementGridView.Rows[currentIndex];
-                    DataRowView dataRow = dgRow.DataBoundItem as DataRowView;
-                    newRow.ItemArray = dataRow.Row.ItemArray;
+                    DataRowView rowView = dgRow.DataBoundItem as DataRowView;
+                    newRow.ItemArray = rowView.Row.ItemArray;
                     StatementModel.Row templateRow = this._displayedStatement.Rows[currentIndex];
                     // The model row is removed by index, but no DataRow is removed here.
                     // RefreshTable below rebuilds the table from the model.
@@ -704,10 +704,10 @@ namespace PrireTro.StatementDesigner
                 styleInfo.CellStyle = StyleUtils.ConvertStyle(styleInfo.IswStyle);
                 // The cash-related companion style gets the same font so the paired styles stay
                 // matched.
-                string fontRelated = StatementModel.Statement.GetCashRelatedStyle(styleName);
-                if (!string.IsNullOrEmpty(fontRelated) && this._cellStyles.ContainsKey(fontRelated))
+                string styleRelated = StatementModel.Statement.GetCashRelatedStyle(styleName);
+                if (!string.IsNullOrEmpty(styleRelated) && this._cellStyles.ContainsKey(styleRelated))
                 {
-                    CellStyleInfo styleRelatedInfo = this._cellStyles[fontRelated];
+                    CellStyleInfo styleRelatedInfo = this._cellStyles[styleRelated];
                     styleRelatedInfo.IswStyle.Font.Name = fontName;
                     styleRelatedInfo.CellStyle = StyleUtils.ConvertStyle(styleRelatedInfo.IswStyle);
                 }
@@ -746,10 +746,10 @@ namespace PrireTro.StatementDesigner
                 fontSizeOld = styleInfo.IswStyle.Font.Size;
                 styleInfo.IswStyle.Font.Size = fontSize;
                 styleInfo.CellStyle = StyleUtils.ConvertStyle(styleInfo.IswStyle);
-                string fontSizeRelated = StatementModel.Statement.GetCashRelatedStyle(style);
-                if (!string.IsNullOrEmpty(fontSizeRelated) && this._cellStyles.ContainsKey(fontSizeRelated))
+                string styleRelated = StatementModel.Statement.GetCashRelatedStyle(style);
+                if (!string.IsNullOrEmpty(styleRelated) && this._cellStyles.ContainsKey(styleRelated))
                 {
-                    CellStyleInfo styleRelatedInfo = this._cellStyles[fontSizeRelated];
+                    CellStyleInfo styleRelatedInfo = this._cellStyles[styleRelated];
                     styleRelatedInfo.IswStyle.Font.Size = fontSize;
                     styleRelatedInfo.CellStyle = StyleUtils.ConvertStyle(styleRelatedInfo.IswStyle);
                 }

@@ -131,8 +131,8 @@ namespace PrireTro.StatementDesigner
             else if (_dragColumnTypes && e.Data.GetDataPresent(typeof(ColumnUIType)))
             {
                 // Handle Column types.
-                var ctype = (ColumnUIType)e.Data.GetData(typeof(ColumnUIType));
-                InsertColumnType(ctype, hitTestInfo.ColumnIndex);
+                var columnType = (ColumnUIType)e.Data.GetData(typeof(ColumnUIType));
+                InsertColumnType(columnType, hitTestInfo.ColumnIndex);
                 _dragColumnTypes = false;
             }
 
@@ -242,7 +242,7 @@ namespace PrireTro.StatementDesigner
                 {
                     if (hitTestInfo.RowIndex >= 0 && hitTestInfo.RowIndex < StatementGridView.Rows.Count)
                     {
-                        var dataGridViewRow2 = StatementGridView.Rows[hitTestInfo.RowIndex];
+                        var dataGridViewRow = StatementGridView.Rows[hitTestInfo.RowIndex];
                         var newColor = Color.Ivory;
                         _currentOverRowIndex = hitTestInfo.RowIndex;
                         if (_dragAccounts)
@@ -259,7 +259,7 @@ namespace PrireTro.StatementDesigner
                             _currentOverRowInsert = true;
                         }
 
-                        SetDragOverRowColors(dataGridViewRow2, newColor);
+                        SetDragOverRowColors(dataGridViewRow, newColor);
                         // The view scrolls when the cursor nears the top or bottom edge during a
                         // row drag.
                         ScrollRowDrag(e.Y);
@@ -391,20 +391,20 @@ namespace PrireTro.StatementDesigner
                 if (StatementGridView.SelectionMode == DataGridViewSelectionMode.FullRowSelect)
                 {
                     _dragRows = true;
-                    var itemstoDrag = CollectSelectedRows();
+                    var itemsToDrag = CollectSelectedRows();
                     // Nothing is dragged when the selection yields no items.
-                    if (itemstoDrag.Length > 0)
+                    if (itemsToDrag.Length > 0)
                     {
-                        DoDragDrop(itemstoDrag, DragDropEffects.Move | DragDropEffects.Scroll);
+                        DoDragDrop(itemsToDrag, DragDropEffects.Move | DragDropEffects.Scroll);
                     }
                 }
                 else
                 {
                     _dragColumns = true;
-                    var itemstoDrag = CollectSelectedColumns();
-                    if (itemstoDrag.Length > 0)
+                    var itemsToDrag = CollectSelectedColumns();
+                    if (itemsToDrag.Length > 0)
                     {
-                        DoDragDrop(itemstoDrag, DragDropEffects.Move | DragDropEffects.Scroll);
+                        DoDragDrop(itemsToDrag, DragDropEffects.Move | DragDropEffects.Scroll);
                     }
                 }
             }
@@ -464,8 +464,8 @@ namespace PrireTro.StatementDesigner
                     }
                 }
                 // Draw underlines
-                int cellLeft2 = StatementGridView.RowHeadersVisible ? StatementGridView.RowHeadersWidth : 0;
-                cellLeft2 -= StatementGridView.HorizontalScrollingOffset;
+                int underlineLeft = StatementGridView.RowHeadersVisible ? StatementGridView.RowHeadersWidth : 0;
+                underlineLeft -= StatementGridView.HorizontalScrollingOffset;
                 // Figure out which cells need an underline
                 for (int idx = 0; idx < rowModel.Cells.Count && idx < StatementGridView.Columns.Count; idx++)
                 {
@@ -475,17 +475,17 @@ namespace PrireTro.StatementDesigner
                         // Cells whose style name is not in the style table get no underline.
                         if (_cellStyles.ContainsKey(cell.StyleName))
                         {
-                            CellStyleInfo cellStyle = _cellStyles[cell.StyleName];
-                            if (cellStyle.IswStyle.Font.UnderlineIswStyle == IswUnderlineStyle.AccountingSingle)
+                            CellStyleInfo cellStyleInfo = _cellStyles[cell.StyleName];
+                            if (cellStyleInfo.IswStyle.Font.UnderlineIswStyle == IswUnderlineStyle.AccountingSingle)
                             {
                                 var dataGridViewCell = StatementGridView.Rows[e.RowIndex].Cells[idx];
                                 // The accounting underline is drawn along the bottom of the cell
                                 // content, inset 4 px at each end.
                                 e.Graphics.DrawLine(
                                     Pens.Black,
-                                    cellLeft2 + dataGridViewCell.ContentBounds.X+4,
+                                    underlineLeft + dataGridViewCell.ContentBounds.X+4,
                                     e.RowBounds.Y + dataGridViewCell.ContentBounds.Bottom,
-                                    cellLeft2 + dataGridViewCell.ContentBounds.X +
+                                    underlineLeft + dataGridViewCell.ContentBounds.X +
                                     dataGridViewCell.ContentBounds.Width-4,
                                     e.RowBounds.Y + dataGridViewCell.ContentBounds.Bottom);
                             }
@@ -494,7 +494,7 @@ namespace PrireTro.StatementDesigner
 
                     // The running left edge advances for every column, including cells that draw
                     // nothing, so later underlines stay aligned.
-                    cellLeft2 += StatementGridView.Columns[idx].Width;
+                    underlineLeft += StatementGridView.Columns[idx].Width;
                 }
             }
 
@@ -529,12 +529,12 @@ namespace PrireTro.StatementDesigner
                     StatementGridView.RowHeadersWidth = (int)stringSize.Width + 20;
                 }
                 // Row numbers are black in row-selection mode and gray in column-selection mode.
-                var color = StatementGridView.SelectionMode == DataGridViewSelectionMode.FullRowSelect
+                var numberBrush = StatementGridView.SelectionMode == DataGridViewSelectionMode.FullRowSelect
                     ? Brushes.Black
                     : Brushes.Gray;
                 // The number is drawn 15 px in from the row's left edge and centred vertically in
                 // the row.
-                e.Graphics.DrawString(rowNumber, StatementGridView.Font, color, e.RowBounds.Location.X + 15,
+                e.Graphics.DrawString(rowNumber, StatementGridView.Font, numberBrush, e.RowBounds.Location.X + 15,
                     e.RowBounds.Location.Y + (e.RowBounds.Height - stringSize.Height) / 2);
             }
         }

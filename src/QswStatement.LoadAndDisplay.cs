@@ -466,10 +466,10 @@ namespace PrireTro.StatementDesigner
     /// </summary>
     private void RowSelectPostPaint(DataGridViewRowPostPaintEventArgs e)
     {
-      int rowDragIndicatorWidth = StatementGridView.RowHeadersVisible ? StatementGridView.RowHeadersWidth : 0;
+      int rowDragIndicatorLeft = StatementGridView.RowHeadersVisible ? StatementGridView.RowHeadersWidth : 0;
       int rowDragIndicatorHeight = !_currentOverRowInsert ? e.RowBounds.Height : SystemInformation.DragSize.Height;
       Rectangle fillRectangle = new Rectangle(
-        rowDragIndicatorWidth,
+        rowDragIndicatorLeft,
         e.RowBounds.Top,
         StatementGridView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) - StatementGridView.HorizontalScrollingOffset + 1,
         rowDragIndicatorHeight);
@@ -654,17 +654,17 @@ namespace PrireTro.StatementDesigner
     {
       if (StatementGridView.SelectionMode == DataGridViewSelectionMode.FullColumnSelect)
       {
-        int accountColumnsSelected = StatementGridView.SelectedColumns != null ?
+        int columnsSelected = StatementGridView.SelectedColumns != null ?
           StatementGridView.SelectedColumns.Count : 0;
         ColumnUIType effectiveType = ColumnUIType.None;
-        if (accountColumnsSelected == 0)
+        if (columnsSelected == 0)
         {
           DeleteColumnToolStripMenuItem.Enabled = false;
           ChangeColumnTypeToolStripMenuItem.Enabled = false;
           FormatColumnHeaderToolStripMenuItem.Enabled = false;
           EditColumnDateRangeToolStripMenuItem.Enabled = false;
         }
-        else if (accountColumnsSelected == 1)
+        else if (columnsSelected == 1)
         {
           DeleteColumnToolStripMenuItem.Enabled = true;
           ChangeColumnTypeToolStripMenuItem.Enabled = true;
@@ -688,7 +688,7 @@ namespace PrireTro.StatementDesigner
           EditColumnDateRangeToolStripMenuItem.Enabled = false;
         }
 
-        OnColumnSelectionChanged(accountColumnsSelected, effectiveType);
+        OnColumnSelectionChanged(columnsSelected, effectiveType);
       }
     }
 
@@ -703,7 +703,7 @@ namespace PrireTro.StatementDesigner
       {
         int rowsSelected = StatementGridView.SelectedRows != null ? StatementGridView.SelectedRows.Count : 0;
         int accountsSelected = 0;
-        List<RowType> accountTypes = new List<RowType>();
+        List<RowType> selectedRowTypes = new List<RowType>();
         if (rowsSelected == 0)
         {
           RollupSelectedAccountsToolStripMenuItem.Enabled = false;
@@ -722,7 +722,7 @@ namespace PrireTro.StatementDesigner
             Row statementRow = DisplayedStatement.Rows[statementIndex];
             accountsSelected = statementRow.AccountNames != null ? statementRow.AccountNames.Count : 0;
             effectiveType = ConvertToUIRowType(statementRow.RowType);
-            accountTypes.Add(effectiveType);
+            selectedRowTypes.Add(effectiveType);
           }
 
           SeparateAccountsToolStripMenuItem.Enabled = effectiveType == RowType.Account && accountsSelected > 1;
@@ -742,20 +742,20 @@ namespace PrireTro.StatementDesigner
               effectiveType = ConvertToUIRowType(statementRow.RowType);
             }
 
-            // accountTypes collects distinct types only, so a count of one means every selected
+            // selectedRowTypes collects distinct types only, so a count of one means every selected
             // row shares the same type.
-            if (!accountTypes.Contains(effectiveType))
+            if (!selectedRowTypes.Contains(effectiveType))
             {
-              accountTypes.Add(effectiveType);
+              selectedRowTypes.Add(effectiveType);
             }
           }
 
-          RollupSelectedAccountsToolStripMenuItem.Enabled = accountTypes.Count == 1 &&
-                                                            accountTypes[0] == RowType.Account &&
+          RollupSelectedAccountsToolStripMenuItem.Enabled = selectedRowTypes.Count == 1 &&
+                                                            selectedRowTypes[0] == RowType.Account &&
                                                             accountsSelected > 1;
         }
 
-        OnRowSelectionChanged(accountsSelected, rowsSelected, accountTypes.ToArray());
+        OnRowSelectionChanged(accountsSelected, rowsSelected, selectedRowTypes.ToArray());
       }
     }
 

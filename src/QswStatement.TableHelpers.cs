@@ -32,14 +32,14 @@ namespace PrireTro.StatementDesigner
                 _statementTable.RowChanged -= StatementTable_RowChanged;
                 for (int ndx = 0; ndx < restoreRows.Count; ndx++)
                 {
-                    Row restorRow = restoreRows[ndx];
+                    Row restoreRow = restoreRows[ndx];
 
                     DataRow row = _statementTable.NewRow();
-                    row.ItemArray = restorRow.ConvertCellTextsToArray();
+                    row.ItemArray = restoreRow.ConvertCellTextsToArray();
 
                     _statementTable.Rows.InsertAt(row, restoreIndexes[ndx]);
                     // also update the statement row collection...
-                    _displayedStatement.InsertClonedRow(restorRow, restoreIndexes[ndx], restorRow.Description, true);
+                    _displayedStatement.InsertClonedRow(restoreRow, restoreIndexes[ndx], restoreRow.Description, true);
                 }
 
                 RefreshTable(true);
@@ -516,19 +516,19 @@ namespace PrireTro.StatementDesigner
 
 		private Int32[] CollectSelectedRows(ItemDragInfo[] rows)
 		{
-			List<Int32> rowIndicies = new List<Int32>();
+			List<Int32> rowIndexes = new List<Int32>();
 
 			for (Int32 ndx = 0; ndx < rows.Length; ndx++)
 			{
-				rowIndicies.Add(rows[ndx].ItemIndex);
+				rowIndexes.Add(rows[ndx].ItemIndex);
 			}
 
-			return rowIndicies.ToArray();
+			return rowIndexes.ToArray();
 		}
 
 		private Int32[] CreateSplitOutRowArray(Row row)
 		{
-			List<Int32> rowIndicies = new List<Int32>();
+			List<Int32> rowIndexes = new List<Int32>();
 
 			// ASSUMPTION, we're already positioned where we should be to place the next split row...
 			// the best way that I know to determine this offset the row's index by the newly added
@@ -547,7 +547,7 @@ namespace PrireTro.StatementDesigner
 			Boolean hasMatchingAccountName = false;
 
 			// the row itself keeps its index, and each split out account adds the next one...
-			rowIndicies.Add(nextSplitRowIndex);
+			rowIndexes.Add(nextSplitRowIndex);
 
 			// 6/23/11 - we need to make sure we add the account in the same order as the split out rows
 			for(Int32 ndx = row.AccountNames.Count - 1; ndx >= 0; ndx--)
@@ -566,7 +566,7 @@ namespace PrireTro.StatementDesigner
 						// since we're not replacing the row (which removes the index and adds it
 						// at the end...) we need to increase the next split index...
 						nextSplitRowIndex++;
-						rowIndicies.Add(nextSplitRowIndex);
+						rowIndexes.Add(nextSplitRowIndex);
 					}
 				}
 				else
@@ -579,11 +579,11 @@ namespace PrireTro.StatementDesigner
 			// and the row keeps that account, so it has no index of its own
 			if (hasMatchingAccountName == false && splitOutAccounts.Remove(row.AccountNames[0]))
 			{
-				rowIndicies.RemoveAt(rowIndicies.Count - 1);
+				rowIndexes.RemoveAt(rowIndexes.Count - 1);
 			}
 
 			// with no account split out there is nothing to combine again...
-			return rowIndicies.Count > 1 ? rowIndicies.ToArray() : new Int32[0];
+			return rowIndexes.Count > 1 ? rowIndexes.ToArray() : new Int32[0];
 		}
 
         private AccountCollection CollectSeparateAccounts(Row row)
