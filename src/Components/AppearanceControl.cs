@@ -115,47 +115,28 @@ namespace PrireTro.StatementDesigner.Components
 		{
 			_bodyBindingData = new Collection<StyleBindingData>();
 
-			StyleBindingData binding7 = new StyleBindingData(string.Empty, StyleResources.StyleDefault, PrireTro.Properties.FormattingResources.StyleSampleColumnHeader, StyleResources.StyleColumnHeader, PrireTro.Properties.FormattingResources.StyleSampleColumnHeader, StyleResources.StyleColumnHeader);
-			_bodyBindingData.Add(binding7);
-			StyleBindingData binding6 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleGroupHeaderLabel, StyleResources.StyleAccountGroupLabel, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_bodyBindingData.Add(binding6);
-			StyleBindingData binding1 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleNormal, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_bodyBindingData.Add(binding1);		
-			StyleBindingData binding2 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccount4Label, StyleResources.StyleAccountSubGroupLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmountDollar, StyleResources.StyleAmountsC, PrireTro.Properties.FormattingResources.StyleSampleAccountPercent, StyleResources.StylePercent);
-			_bodyBindingData.Add(binding2);		
-			StyleBindingData binding3 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccount4Label, StyleResources.StyleAccountSubGroupLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmountNegativeUnderline, StyleResources.StyleAmountsU, PrireTro.Properties.FormattingResources.StyleSampleAccountPercentNegativeUnderline, StyleResources.StylePercentU);
-			_bodyBindingData.Add(binding3);		
-			StyleBindingData binding4 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal4Label, StyleResources.StyleGroupSubTotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal4Amount, StyleResources.StyleGroupSubTotalAmounts, PrireTro.Properties.FormattingResources.StyleSampleTotal4Percent, StyleResources.StyleGroupSubTotalPercent);
-			_bodyBindingData.Add(binding4);
-			StyleBindingData binding5 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccountLabel, StyleResources.StyleAccountLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmountUnderline, StyleResources.StyleAmountsU, PrireTro.Properties.FormattingResources.StyleSampleAccountPercentUnderline, StyleResources.StylePercentU);
-			_bodyBindingData.Add(binding5);
+			_bodyBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleDefault, PrireTro.Properties.FormattingResources.StyleSampleColumnHeader, StyleResources.StyleColumnHeader, PrireTro.Properties.FormattingResources.StyleSampleColumnHeader, StyleResources.StyleColumnHeader));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleGroupHeaderLabel, StyleResources.StyleAccountGroupLabel, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleNormal, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccount4Label, StyleResources.StyleAccountSubGroupLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmountDollar, StyleResources.StyleAmountsC, PrireTro.Properties.FormattingResources.StyleSampleAccountPercent, StyleResources.StylePercent));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccount4Label, StyleResources.StyleAccountSubGroupLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmountNegativeUnderline, StyleResources.StyleAmountsU, PrireTro.Properties.FormattingResources.StyleSampleAccountPercentNegativeUnderline, StyleResources.StylePercentU));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal4Label, StyleResources.StyleGroupSubTotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal4Amount, StyleResources.StyleGroupSubTotalAmounts, PrireTro.Properties.FormattingResources.StyleSampleTotal4Percent, StyleResources.StyleGroupSubTotalPercent));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccountLabel, StyleResources.StyleAccountLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmountUnderline, StyleResources.StyleAmountsU, PrireTro.Properties.FormattingResources.StyleSampleAccountPercentUnderline, StyleResources.StylePercentU));
 
-			StyleBindingData binding8 = new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_bodyBindingData.Add(binding8);
-			StyleBindingData binding9 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal3Label, StyleResources.StyleGroupTotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal3Amount, StyleResources.StyleGroupTotalAmounts, PrireTro.Properties.FormattingResources.StyleSampleTotal3Percent, StyleResources.StyleGroupTotalPercent);
-			_bodyBindingData.Add(binding9);
-			StyleBindingData binding10 = new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_bodyBindingData.Add(binding10);
-			StyleBindingData binding11 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleGroupHeaderLabel, StyleResources.StyleAccountGroupLabel, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_bodyBindingData.Add(binding11);
-			StyleBindingData binding12 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccountLabel, StyleResources.StyleAccountLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmount, StyleResources.StyleAmounts, PrireTro.Properties.FormattingResources.StyleSampleAccountPercent8, StyleResources.StylePercent);
-			_bodyBindingData.Add(binding12);
-			StyleBindingData binding13 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccountLabel, StyleResources.StyleAccountLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmountUnderline2, StyleResources.StyleAmountsU, PrireTro.Properties.FormattingResources.StyleSampleAccountPercent4, StyleResources.StylePercentU);
-			_bodyBindingData.Add(binding13);
+			_bodyBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal3Label, StyleResources.StyleGroupTotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal3Amount, StyleResources.StyleGroupTotalAmounts, PrireTro.Properties.FormattingResources.StyleSampleTotal3Percent, StyleResources.StyleGroupTotalPercent));
+			_bodyBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleGroupHeaderLabel, StyleResources.StyleAccountGroupLabel, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccountLabel, StyleResources.StyleAccountLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmount, StyleResources.StyleAmounts, PrireTro.Properties.FormattingResources.StyleSampleAccountPercent8, StyleResources.StylePercent));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleAccountLabel, StyleResources.StyleAccountLabel, PrireTro.Properties.FormattingResources.StyleSampleAccountAmountUnderline2, StyleResources.StyleAmountsU, PrireTro.Properties.FormattingResources.StyleSampleAccountPercent4, StyleResources.StylePercentU));
 
-			StyleBindingData binding14 = new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_bodyBindingData.Add(binding14);
-			StyleBindingData binding15 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal3Label, StyleResources.StyleGroupTotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal3AmountUnderline, StyleResources.StyleGroupTotalAmountsU, PrireTro.Properties.FormattingResources.StyleSampleTotal3Percent12, StyleResources.StyleGroupTotalPercentU);
-			_bodyBindingData.Add(binding15);
-			StyleBindingData binding16 = new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_bodyBindingData.Add(binding16);
-			StyleBindingData binding17 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal2Label, StyleResources.StyleSubtotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal2AmountUnderline, StyleResources.StyleSubtotalAmountsU, PrireTro.Properties.FormattingResources.StyleSampleTotal2Percent, StyleResources.StyleSubtotalPercentU);
-			_bodyBindingData.Add(binding17);
+			_bodyBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal3Label, StyleResources.StyleGroupTotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal3AmountUnderline, StyleResources.StyleGroupTotalAmountsU, PrireTro.Properties.FormattingResources.StyleSampleTotal3Percent12, StyleResources.StyleGroupTotalPercentU));
+			_bodyBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal2Label, StyleResources.StyleSubtotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal2AmountUnderline, StyleResources.StyleSubtotalAmountsU, PrireTro.Properties.FormattingResources.StyleSampleTotal2Percent, StyleResources.StyleSubtotalPercentU));
 
-			StyleBindingData binding18 = new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_bodyBindingData.Add(binding18);
-			StyleBindingData binding19 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal1Label, StyleResources.StyleTotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal1AmountDollar, StyleResources.StyleTotalAmountsDU, PrireTro.Properties.FormattingResources.StyleSampleTotal1Percent, StyleResources.StyleTotalPercent);
-			_bodyBindingData.Add(binding19);		
+			_bodyBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_bodyBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleTotal1Label, StyleResources.StyleTotalLabel, PrireTro.Properties.FormattingResources.StyleSampleTotal1AmountDollar, StyleResources.StyleTotalAmountsDU, PrireTro.Properties.FormattingResources.StyleSampleTotal1Percent, StyleResources.StyleTotalPercent));
 
 			// With AutoGenerateColumns off, only the three designer columns show, bound through
 			// LeftDescription, CenterDescription and RightDescription. FormatGridCells relies on
@@ -168,8 +149,7 @@ namespace PrireTro.StatementDesigner.Components
 		{
 			_footerBindingData = new Collection<StyleBindingData>();
 
-			StyleBindingData binding = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleLeftFooter, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleCenterFooter, StyleResources.StyleFooter1, PrireTro.Properties.FormattingResources.StyleSampleRightFooter, StyleResources.StyleHeaderFooterRight);
-			_footerBindingData.Add(binding);
+			_footerBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleLeftFooter, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleCenterFooter, StyleResources.StyleFooter1, PrireTro.Properties.FormattingResources.StyleSampleRightFooter, StyleResources.StyleHeaderFooterRight));
 
 			FooterGridView.AutoGenerateColumns = false;
 			FooterGridView.DataSource = _footerBindingData;
@@ -179,20 +159,13 @@ namespace PrireTro.StatementDesigner.Components
 		{
 			_headerBindingData = new Collection<StyleBindingData>();
 
-			StyleBindingData binding1 = new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleLeftHeader, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleHeader1, StyleResources.StyleHeader1, PrireTro.Properties.FormattingResources.StyleSampleRightHeader, StyleResources.StyleHeaderFooterRight);
-			_headerBindingData.Add(binding1);		
-			StyleBindingData binding2 = new StyleBindingData(string.Empty, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleHeader2, StyleResources.StyleHeader2, string.Empty, StyleResources.StyleHeaderFooterRight);
-			_headerBindingData.Add(binding2);		
-			StyleBindingData binding3 = new StyleBindingData(string.Empty, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleHeader3, StyleResources.StyleHeader3, string.Empty, StyleResources.StyleHeaderFooterRight);
-			_headerBindingData.Add(binding3);		
-			StyleBindingData binding4 = new StyleBindingData(string.Empty, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleHeader4, StyleResources.StyleHeader4, string.Empty, StyleResources.StyleHeaderFooterRight);
-			_headerBindingData.Add(binding4);
-			StyleBindingData binding5 = new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_headerBindingData.Add(binding5);
-			StyleBindingData binding6 = new StyleBindingData(string.Empty, StyleResources.StyleSectionHeader, PrireTro.Properties.FormattingResources.StyleSampleSectionHeader, StyleResources.StyleSectionHeader, string.Empty, StyleResources.StyleSectionHeader);
-			_headerBindingData.Add(binding6);
-			StyleBindingData binding7 = new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault);
-			_headerBindingData.Add(binding7);
+			_headerBindingData.Add(new StyleBindingData(PrireTro.Properties.FormattingResources.StyleSampleLeftHeader, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleHeader1, StyleResources.StyleHeader1, PrireTro.Properties.FormattingResources.StyleSampleRightHeader, StyleResources.StyleHeaderFooterRight));
+			_headerBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleHeader2, StyleResources.StyleHeader2, string.Empty, StyleResources.StyleHeaderFooterRight));
+			_headerBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleHeader3, StyleResources.StyleHeader3, string.Empty, StyleResources.StyleHeaderFooterRight));
+			_headerBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleHeaderFooterLeft, PrireTro.Properties.FormattingResources.StyleSampleHeader4, StyleResources.StyleHeader4, string.Empty, StyleResources.StyleHeaderFooterRight));
+			_headerBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
+			_headerBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleSectionHeader, PrireTro.Properties.FormattingResources.StyleSampleSectionHeader, StyleResources.StyleSectionHeader, string.Empty, StyleResources.StyleSectionHeader));
+			_headerBindingData.Add(new StyleBindingData(string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault, string.Empty, StyleResources.StyleDefault));
 
 			HeaderGridView.AutoGenerateColumns = false;
 			HeaderGridView.DataSource = _headerBindingData;
@@ -499,9 +472,7 @@ namespace PrireTro.StatementDesigner.Components
 
 		private string FindStyleSheetLocation()
 		{
-			string filePath = Preferences.ReadString(Preferences.VersionSection, _defaultStylesheetFileNameKey, _defaultStylesheetFileName, true);
-
-			return filePath;
+			return Preferences.ReadString(Preferences.VersionSection, _defaultStylesheetFileNameKey, _defaultStylesheetFileName, true);
 		}
 
 		/// <summary>
@@ -540,7 +511,7 @@ namespace PrireTro.StatementDesigner.Components
 				
 				StyleBindingData bindingData = gridView.Rows[formatArgs.RowIndex].DataBoundItem as StyleBindingData;
 				
-				CellStyleInfo cellStyle = null; 
+				CellStyleInfo cellStyleInfo = null; 
 
 				if (bindingData != null)
 				{
@@ -557,18 +528,18 @@ namespace PrireTro.StatementDesigner.Components
 
 					if (_cellStyles.ContainsKey(lookupStyleName))
 					{
-						cellStyle = _cellStyles[lookupStyleName];
+						cellStyleInfo = _cellStyles[lookupStyleName];
 					}
 				}
 
-				if (cellStyle != null)
+				if (cellStyleInfo != null)
 				{
 					// Only font, colour, padding and alignment come from the style; background and
 					// selection colours stay those of the grid.
-					formatArgs.CellStyle.Font = cellStyle.CellStyle.Font;
-					formatArgs.CellStyle.ForeColor = cellStyle.CellStyle.ForeColor;
-					formatArgs.CellStyle.Padding = cellStyle.CellStyle.Padding;
-					formatArgs.CellStyle.Alignment = cellStyle.CellStyle.Alignment;
+					formatArgs.CellStyle.Font = cellStyleInfo.CellStyle.Font;
+					formatArgs.CellStyle.ForeColor = cellStyleInfo.CellStyle.ForeColor;
+					formatArgs.CellStyle.Padding = cellStyleInfo.CellStyle.Padding;
+					formatArgs.CellStyle.Alignment = cellStyleInfo.CellStyle.Alignment;
 				}
 			}
 			catch(Exception ex)
@@ -589,9 +560,8 @@ namespace PrireTro.StatementDesigner.Components
 				return;
 			}
 
-			DataGridViewRow row = gridView.Rows[formatArgs.RowIndex];
 			StyleBindingData bindingData = gridView.Rows[formatArgs.RowIndex].DataBoundItem as StyleBindingData;
-			CellStyleInfo cellStyle = null;
+			CellStyleInfo cellStyleInfo = null;
 
 			if (bindingData != null)
 			{
@@ -601,13 +571,13 @@ namespace PrireTro.StatementDesigner.Components
 
 				try
 				{
-					CellStyleInfo leftCellStyle = _cellStyles[leftStyleName];
-					CellStyleInfo centerCellStyle = _cellStyles[centerStyleName];
-					CellStyleInfo rightCellStyle = _cellStyles[rightStyleName];
+					CellStyleInfo leftStyleInfo = _cellStyles[leftStyleName];
+					CellStyleInfo centerStyleInfo = _cellStyles[centerStyleName];
+					CellStyleInfo rightStyleInfo = _cellStyles[rightStyleName];
 
 					//get the maximum "cell height"
-					cellStyle = leftCellStyle.CellStyle.Font.Height > rightCellStyle.CellStyle.Font.Height ? leftCellStyle : rightCellStyle;
-					cellStyle = centerCellStyle.CellStyle.Font.Height > cellStyle.CellStyle.Font.Height ? centerCellStyle : cellStyle;
+					cellStyleInfo = leftStyleInfo.CellStyle.Font.Height > rightStyleInfo.CellStyle.Font.Height ? leftStyleInfo : rightStyleInfo;
+					cellStyleInfo = centerStyleInfo.CellStyle.Font.Height > cellStyleInfo.CellStyle.Font.Height ? centerStyleInfo : cellStyleInfo;
 				}
 				catch(Exception ex)
 				{
@@ -615,9 +585,9 @@ namespace PrireTro.StatementDesigner.Components
 				}
 			}
 			
-			if (cellStyle != null)
+			if (cellStyleInfo != null)
 			{
-				formatArgs.Height = cellStyle.CellStyle.Font.Height + 3;
+				formatArgs.Height = cellStyleInfo.CellStyle.Font.Height + 3;
 			}
 		}
 
@@ -868,12 +838,12 @@ namespace PrireTro.StatementDesigner.Components
 					{
 						StyleToolBox.SelectStyle(lookupStyleName);
 					}
-					CellStyleInfo cellStyle = _cellStyles[lookupStyleName];
+					CellStyleInfo cellStyleInfo = _cellStyles[lookupStyleName];
 
 					// Indent and outdent are offered only for left or center aligned styles.
-					bool allowIndent = cellStyle.IswStyle.HorizontalIswAlignment == Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignCenter || cellStyle.IswStyle.HorizontalIswAlignment == Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignLeft;
+					bool allowIndent = cellStyleInfo.IswStyle.HorizontalIswAlignment == Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignCenter || cellStyleInfo.IswStyle.HorizontalIswAlignment == Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignLeft;
 
-					UpdateStyleControls(cellStyle.IswStyle, allowIndent);
+					UpdateStyleControls(cellStyleInfo.IswStyle, allowIndent);
 
 					success = true;
 				}
@@ -1070,11 +1040,11 @@ namespace PrireTro.StatementDesigner.Components
 				{
 					// Invalid characters are stripped before trimming. When nothing is left,
 					// nothing is saved.
-					string filePath = FilePath.RemoveInvalidCharsFromFileName(dialog.StyleSetName).Trim();
-					if (!string.IsNullOrEmpty(filePath))
+					string fileName = FilePath.RemoveInvalidCharsFromFileName(dialog.StyleSetName).Trim();
+					if (!string.IsNullOrEmpty(fileName))
 					{
 						//file extension might get removed - we have to make sure that it gets added ourselves					
-						string path = Path.Combine(FilePath.MyStylesheets,filePath);
+						string path = Path.Combine(FilePath.MyStylesheets,fileName);
 						// ChangeExtension replaces whatever follows the last dot; e.g. the name
 						// "Q1.Final" becomes "Q1" with the stylesheet extension.
 						path = Path.ChangeExtension(path,FileTypeHelper.GetFileTypeExtension(FileTypeHelper.FileType.Stylesheet));
