@@ -75,8 +75,7 @@ namespace PrireTro.StatementDesigner
             // stays near the deleted block.
             if (firstIndex >= 0 && firstIndex < this.StatementGridView.Rows.Count)
             {
-                // This is the same index as firstIndex and passed the bounds check above.
-                this.SelectOnlyOneRow(StatementGridView.Rows[rowIndexes[0]]);
+                this.SelectOnlyOneRow(StatementGridView.Rows[firstIndex]);
             }
 
             if (this.StatementGridView.Rows.Count == 0)
@@ -157,10 +156,8 @@ namespace PrireTro.StatementDesigner
             StatementModel.ColumnType templateType = ConvertToModelColumnType(columnType);
             ColumnCollection newColumns = this._displayedStatement.InsertColumns(templateType, columnIndex, 1, true);
             RefreshTable(false);
-            int restoreIndex = columnIndex;
-            // The index is copied into a local so the undo lambda captures a fixed value. The undo
-            // deletes the column inserted here.
-            Command<QswStatement> undoCommand = new Command<QswStatement>(this, (l) => l.DeleteColumns(new int[] { restoreIndex }));
+            // The undo deletes the column inserted here.
+            Command<QswStatement> undoCommand = new Command<QswStatement>(this, (l) => l.DeleteColumns(new int[] { columnIndex }));
             _undoStack.Push(undoCommand);
             SelectOnlyOneColumn(StatementGridView.Columns[columnIndex]);
             return newColumns[0];
@@ -205,10 +202,9 @@ namespace PrireTro.StatementDesigner
             RefreshTable(true);
             this.SelectOnlyOneRow(StatementGridView.Rows[rowIndex]);
 
-            int restoreIndex = rowIndex;
             // The undo entry deletes the row at the inserted index. It is only right while no
             // other change has shifted that index.
-            Command<QswStatement> undoCommand = new Command<QswStatement>(this, (l) => l.DeleteRows(new int[] { restoreIndex }));
+            Command<QswStatement> undoCommand = new Command<QswStatement>(this, (l) => l.DeleteRows(new int[] { rowIndex }));
             _undoStack.Push(undoCommand);
 
             return newRow;
@@ -914,8 +910,7 @@ namespace PrireTro.StatementDesigner
             {
                 // Headers follow Excel-style ids by position, so they must be set again after any
                 // column insert, move or delete.
-                string columnHeaderText = ConvertIndexToExcelColumnId(i);
-                this.StatementGridView.Columns[i].HeaderText = columnHeaderText;
+                this.StatementGridView.Columns[i].HeaderText = ConvertIndexToExcelColumnId(i);
             }
         }
 

@@ -638,12 +638,7 @@ namespace PrireTro.StatementDesigner
 
 				if (info.ColumnIndex > -1 && info.ColumnIndex < StatementGridView.Columns.Count)
 				{
-					DataGridViewColumn pointColumn = StatementGridView.Columns[info.ColumnIndex];
-
 					// Calculate the X position of the new rectangle.
-					Int32 displayableWidth = StatementGridView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible);
-
-					// Draw the new rectangle.
 					Int32 highlightX = (StatementGridView.RowHeadersVisible) ? StatementGridView.RowHeadersWidth : 0;
 
 					// The scroll offset is subtracted and the widths of the columns to the left
