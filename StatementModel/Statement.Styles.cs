@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using StatementModel.Properties;
 
 namespace StatementModel
 {
@@ -17,13 +18,15 @@ namespace StatementModel
         /// <summary>Base names of the amount styles: they have underline, double underline and cash variants.</summary>
         private static readonly string[] _amountStyleBases =
         {
-            "Amounts", "GroupSubTotalAmounts", "GroupTotalAmounts", "SubtotalAmounts", "TotalAmounts"
+            StyleResources.StyleAmounts, StyleResources.StyleGroupSubTotalAmounts, StyleResources.StyleGroupTotalAmounts,
+            StyleResources.StyleSubtotalAmounts, StyleResources.StyleTotalAmounts
         };
 
         /// <summary>Base names of the percent styles: they have underline and double underline variants.</summary>
         private static readonly string[] _percentStyleBases =
         {
-            "Percent", "GroupSubTotalPercent", "GroupTotalPercent", "SubtotalPercent", "TotalPercent"
+            StyleResources.StylePercent, StyleResources.StyleGroupSubTotalPercent, StyleResources.StyleGroupTotalPercent,
+            StyleResources.StyleSubtotalPercent, StyleResources.StyleTotalPercent
         };
 
         /// <summary>

@@ -43,11 +43,11 @@ namespace PrireTro.Tests.Designer
                 SelectColumns(window, 1);
                 window.UpdateColumnType(ColumnUIType.Budget);
                 Assert.StartsWith("Budget", (string)grid.Rows[0].Cells[1].Value);
-                string[] labels = Column(window, 0);
+                string[] labels = ColumnCells(window, 0);
                 SelectColumns(window, 0);
                 window.UpdateColumnType(ColumnUIType.QuickBooksData);
                 window.Undo();
-                Assert.Equal(labels, Column(window, 0));
+                Assert.Equal(labels, ColumnCells(window, 0));
                 Assert.Equal(string.Empty, window.DisplayedStatement.Columns[0].DateDisplayFormat);
 
                 // A right-click in the row-header strip leaves the menu on the selected column.
@@ -111,7 +111,7 @@ namespace PrireTro.Tests.Designer
                 DesignerHarness.Answer<ColumnDateRangeDialog>(d =>
                 {
                     d.NewDateInfo = new DateInfo { PeriodKind = PeriodKind.FiscalYear, YearsBefore = 1 };
-                    ((Button)d.AcceptButton).PerformClick();
+                    d.AcceptButton.PerformClick();
                 });
                 window.EditColumnDateRange();
                 Assert.Equal(1, column.DateInfo.YearsBefore);
@@ -124,7 +124,7 @@ namespace PrireTro.Tests.Designer
                 DesignerHarness.Answer<ColumnFormatDateDialog>(d =>
                 {
                     d.DisplayFormat = "Prior";
-                    ((Button)d.AcceptButton).PerformClick();
+                    d.AcceptButton.PerformClick();
                 });
                 window.FormatColumnHeader();
                 Assert.Equal("Prior", grid.Rows[0].Cells[1].Value);
@@ -138,7 +138,7 @@ namespace PrireTro.Tests.Designer
                 DesignerHarness.Answer<ColumnCustomizationDialog>(d =>
                 {
                     d.RowIndex = 5;
-                    ((Button)d.AcceptButton).PerformClick();
+                    d.AcceptButton.PerformClick();
                 });
                 window.SetColumnFormulaRow();
                 Assert.Equal(window.DisplayedStatement.Rows[4].Name, window.DisplayedStatement.Columns[3].Operand2Name);
@@ -230,7 +230,7 @@ namespace PrireTro.Tests.Designer
         {
             using (QswStatement window = DesignerHarness.Open())
             {
-                Assert.Equal(new[] { "C1", "C2", "C3" }, window.GetCleanedStatement().Columns.Cast<Column>().Select(c => c.Name));
+                Assert.Equal(new[] { "C1", "C2", "C3" }, window.GetCleanedStatement().Columns.Select(c => c.Name));
                 window.RestoreFillColumn();
                 Assert.Equal(new[] { "C1", "C2", "C3", "Fill" }, Names(window));
                 Assert.Equal(ColumnType.Blank, window.DisplayedStatement.Columns[3].ColumnType);
@@ -312,18 +312,18 @@ namespace PrireTro.Tests.Designer
 
         private static ColumnType[] Types(QswStatement window)
         {
-            return window.DisplayedStatement.Columns.Cast<Column>().Select(c => c.ColumnType).ToArray();
+            return window.DisplayedStatement.Columns.Select(c => c.ColumnType).ToArray();
         }
 
         // Each cell's stored text and style in the column.
-        private static string[] Column(QswStatement window, int index)
+        private static string[] ColumnCells(QswStatement window, int index)
         {
-            return window.DisplayedStatement.Rows.Cast<Row>().Select(r => r.Cells[index].Text + "/" + r.Cells[index].StyleName).ToArray();
+            return window.DisplayedStatement.Rows.Select(r => r.Cells[index].Text + "/" + r.Cells[index].StyleName).ToArray();
         }
 
         private static string[] Names(QswStatement window)
         {
-            return window.DisplayedStatement.Columns.Cast<Column>().Select(c => c.Name).ToArray();
+            return window.DisplayedStatement.Columns.Select(c => c.Name).ToArray();
         }
     }
 }

@@ -11,9 +11,9 @@ using Xunit;
 
 namespace PrireTro.Tests
 {
-    public class StatementModelPart2Tests
+    public class StatementFormulasAndStylesTests
     {
-        public StatementModelPart2Tests()
+        public StatementFormulasAndStylesTests()
         {
             TestFolders.UseTemporaryUserFolders();
         }
